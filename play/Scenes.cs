@@ -1,0 +1,9 @@
+// The scenes Unity would load from files, built in code with only what the scripts look up.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void Register()
+	{
+	}
+}
