@@ -23,7 +23,7 @@ public class Brain : dalreno.Singleton<Brain> {
 	//Customer Bases
 	public float SpawnFrequency{
 		get{
-			return baseSpawnFrequency;
+			return spawnFrequency;
 		}
 	}
 	
@@ -135,7 +135,6 @@ public class Brain : dalreno.Singleton<Brain> {
 			}
 		}
 		
-		// spawnFrequency is stored, but the SpawnFrequency property returns only the base value.
 		spawnFrequency = baseSpawnFrequency*frequency*0.01f;
 		
 		return spawnFrequency;

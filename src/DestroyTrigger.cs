@@ -7,7 +7,7 @@ public class DestroyTrigger : MonoBehaviour {
 		if(other.tag == "NPC" && other.gameObject.GetComponent<AI>().hasEntered || other.tag == "Prop" && other.gameObject.GetComponent<DestroyScript>().DestroyNow)
 		{
 			// The NPC is reset and deactivated for reuse rather than destroyed.
-			other.gameObject.SendMessage("ResetNPC", SendMessageOptions.DontRequireReceiver);
+			other.gameObject.SendMessage("ResetNpc", SendMessageOptions.DontRequireReceiver);
 			other.gameObject.SetActive(false);
 		}
 		else if(other.tag == "CNPC" && other.gameObject.GetComponent<CAI>().jacked)

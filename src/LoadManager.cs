@@ -24,7 +24,7 @@ public class LoadManager : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Music", 1) == 0)
             MasterAudio.MutePlaylist();
-        if (PlayerPrefs.GetInt("SFX", 1) == 0)
+        if (PlayerPrefs.GetInt("Sound", 1) == 0)
             MasterAudio.MuteBus("SFX");
 
         FB.Init(PublishInstall, null);

@@ -56,7 +56,7 @@ public class MissionControl : MonoBehaviour
     }
 
     //Whether it's done via Serving, Harvesting or Profit
-    public void SetProgress(Mission.Type missionType, int value, string itemID)
+    public void SetProgress(Mission.Type missionType, int value, string itemID = "")
     {
         bool refresh = false;
 

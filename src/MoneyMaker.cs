@@ -36,7 +36,7 @@ public class MoneyMaker : MonoBehaviour {
 			moneyList.Add(g);
 			Invoke("UpdateCash", 0.5f);
 		}
-		else if(cash < (moneyList.Count-1) * 100)
+		else if(cash < (moneyList.Count-1) * 1000)
 		{
 			DestroyImmediate(moneyList[moneyList.Count-1]);
 			moneyList.RemoveAt(moneyList.Count-1);

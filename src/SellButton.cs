@@ -18,6 +18,7 @@ public class SellButton : MonoBehaviour {
 	/// </summary>
 	public void Init (Personality p) {
 		pressed = false;
+		sample = false;
 		person = p;
 		quantity = Brain.Instance.WeedQuantity(person);
 		price = Brain.Instance.WeedPrice(person);
@@ -26,8 +27,7 @@ public class SellButton : MonoBehaviour {
 			button.IsInteractive = true;
 			button.State = dfButton.ButtonState.Default;
 		} else {
-			// The sample path needs samples in stock and cash above 5; it sets sample, which Init
-			// never clears.
+			// The sample path needs samples in stock and cash above 5.
 			if (Inventory.Instance.merchI.HasSamples && Game.Instance.Cash > 5) {
 				button.IsInteractive = true;
 				button.BackgroundSprite = "btn_freesmpl";

@@ -12,7 +12,7 @@ public class SocialManager : MonoBehaviour
     public int maxInvites = 5;
     public int pricePerInvite = 25;
 
-    void OAwake()
+    void Awake()
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer)
             gameObject.SetActive(false);

@@ -95,7 +95,7 @@ public class UIManager : MonoBehaviour {
 		infoUI.Show(message);
 	}
 
-	public void ShowDialog (GameObject targetObject, string title, string desc, string yesAction, string noAction){
+	public void ShowDialog (GameObject targetObject, string title, string desc, string yesAction, string noAction = null){
 		dialog.gameObject.SetActive (true);
 		dialog.ShowDialog (targetObject, title, desc, yesAction, noAction);
 	}
