@@ -23,7 +23,7 @@ public class Brain : dalreno.Singleton<Brain> {
 	//Customer Bases
 	public float SpawnFrequency{
 		get{
-			return spawnFrequency;
+			return UpdateSpawnFrequency();
 		}
 	}
 	
