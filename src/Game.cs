@@ -79,6 +79,7 @@ public class Game : dalreno.Singleton<Game> {
 			}else if(value < 0){
 				weed += value;
 				if(weed < 0) weed = 0;
+				dalreno.Singleton<JarController>.Instance.UpdateJars();
 				PlayerPrefs.SetInt("Weed", weed);
 				dalreno.Singleton<Manager>.Instance.UI.sideNav.UpdateData();
 			}
@@ -234,7 +235,7 @@ public class Game : dalreno.Singleton<Game> {
 	}
 	
 	public void AddNotification(Mission n){
-		mList.Add(n);
+		if(!mList.Contains(n)) mList.Add(n);
 		pcNotify = mList.Count;
 		dalreno.Singleton<Manager>.Instance.UI.sideNav.UpdateData();		
 	}
