@@ -187,3 +187,11 @@ namespace UnityEngine
 		}
 	}
 }
+
+namespace UnityEngine
+{
+	public static class Handheld
+	{
+		public static void ClearShaderCache() { }
+	}
+}

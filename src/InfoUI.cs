@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class InfoUI : MonoBehaviour {
+
+	public void Show (string message) {}
+}

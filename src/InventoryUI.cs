@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InventoryUI : MonoBehaviour {
+
+	public void InitPotInventory (PlaceHolder place) {}
+	public void Hide () {}
+}

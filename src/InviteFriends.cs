@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class InviteFriends : MonoBehaviour {
+
+	public void UpdateButton () {}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelUpUI : MonoBehaviour {
+
+	public void Show () {}
+	public void Hide () {}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PowerButton : MonoBehaviour {
+
+	public void Show () {}
+	public void Hide () {}
+}
