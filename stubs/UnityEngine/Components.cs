@@ -307,8 +307,7 @@ namespace UnityEngine
 	}
 	public struct AnimatorStateInfo
 	{
-		public int nameHash;
-		public float normalizedTime;
+		public float length;
 	}
 	public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 
@@ -322,7 +321,6 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public bool applyRootMotion = true;
 		public float speed = 1;
-		float playing;
 
 		public Vector3 deltaPosition => Vector3.zero;
 		public Quaternion deltaRotation => Quaternion.identity;
@@ -331,6 +329,9 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
 		public void SetFloat(string name, float value) => parameters[name] = value;
+		/// <summary>Moves toward the value as Unity's damped form does: a step of deltaTime / dampTime.</summary>
+		public void SetFloat(string name, float value, float dampTime, float deltaTime) =>
+			SetFloat(name, dampTime <= deltaTime ? value : Mathf.Lerp(GetFloat(name), value, deltaTime / dampTime));
 		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
 		public void SetTrigger(string name) => parameters[name] = true;
 		public void ResetTrigger(string name) => parameters.Remove(name);
@@ -344,12 +345,10 @@ namespace UnityEngine
 		AnimationClip Clip => runtimeAnimatorController?.animationClips.FirstOrDefault();
 		public AnimationInfo[] GetCurrentAnimationClipState(int layer) =>
 			Clip == null ? new AnimationInfo[0] : new[] { new AnimationInfo { clip = Clip, weight = 1 } };
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
-			new AnimatorStateInfo { nameHash = Clip?.name.GetHashCode() ?? 0, normalizedTime = Clip == null ? 0 : playing / Clip.length };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { length = Clip?.length ?? 1 };
 
 		internal override void EngineStep()
 		{
-			playing += Time.deltaTime * speed;
 			foreach (var m in gameObject.GetComponents<MonoBehaviour>())
 				if (m.isActiveAndEnabled)
 				{
