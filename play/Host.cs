@@ -15,6 +15,7 @@ public static class Host
 	{
 		if (!started) Scenes.Register();
 		started = true;
+		Engine.Reset();
 		Engine.LoadLevel("Load");
 		Engine.Frame();
 	}

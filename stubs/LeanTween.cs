@@ -50,7 +50,7 @@ public static class LeanTween
 			tw.apply?.Invoke(done ? 1 : tw.Eased(tw.passed / tw.time));
 			if (!done) continue;
 			tweens.Remove(tw);
-			tw.onComplete?.Invoke();
+			if (!(tw.onComplete?.Target is UnityEngine.Object target) || target) tw.onComplete?.Invoke();
 		}
 	}
 

@@ -130,25 +130,22 @@ namespace UnityEngine
 
 		static List<Collider> Live() => Engine.FindObjects(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).ToList();
 
-		static bool Overlap(Collider a, Collider b)
-		{
-			var (amin, amax) = a.Bounds();
-			var (bmin, bmax) = b.Bounds();
-			return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
-		}
+		static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
+			a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
 
 		/// <summary>Each frame: OnTriggerEnter on both objects when a collider comes into a trigger,
 		/// OnCollisionEnter on both when two solid ones come to touch.</summary>
 		internal static void Step()
 		{
 			var live = Live();
+			var bounds = live.Select(c => c.Bounds()).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
 				{
 					Collider a = live[i], b = live[j];
-					if (a.transform.root == b.transform.root && a.gameObject.GetComponentInParent<Rigidbody>() == b.gameObject.GetComponentInParent<Rigidbody>()) continue;
-					if (!Overlap(a, b)) continue;
+					if (!Overlap(bounds[i], bounds[j]) || a.transform.root == b.transform.root
+						&& a.gameObject.GetComponentInParent<Rigidbody>() == b.gameObject.GetComponentInParent<Rigidbody>()) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					if (a.isTrigger || b.isTrigger)

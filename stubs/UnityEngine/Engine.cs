@@ -59,6 +59,16 @@ namespace UnityEngine
 		}
 		internal static void RequestLevel(string name) => pendingLevel = name;
 
+		/// <summary>A new start of the game: every object goes, DontDestroyOnLoad ones and prefabs too.</summary>
+		public static void Reset()
+		{
+			foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+			invokes.Clear();
+			coroutines.Clear();
+			doomed.Clear();
+			pendingLevel = null;
+		}
+
 		internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => g.InScene).ToList();
 		internal static IEnumerable<Object> FindObjects(Type type)
 		{
