@@ -1,5 +1,15 @@
+using System.Text.Json;
+
+/// <summary>
+/// Objects as text for PlayerPrefs, in JSON.
+/// </summary>
 public static class Storage {
 
-	public static string SerializeToString (object o) { return null; }
-	public static T Deserialize<T> (string s) { return default(T); }
+	public static string SerializeToString (object o) {
+		return JsonSerializer.Serialize(o);
+	}
+
+	public static T Deserialize<T> (string s) {
+		return JsonSerializer.Deserialize<T>(s);
+	}
 }
