@@ -5,5 +5,8 @@ public static partial class Scenes
 {
 	public static void Register()
 	{
+		Engine.RegisterScene("Load", BuildLoad);
+		Engine.RegisterScene("Game", BuildGame);
+		Engine.RegisterScene("Promo1", BuildPromo);
 	}
 }
