@@ -61,7 +61,6 @@ public static partial class Scenes
 		{
 			var m = Kit.Prefab(name).AddComponent<Merch>();
 			m.mName = name; m.mDesc = desc; m.mPrice = price; m.mLevel = level;
-			m.mImg = new Texture2D(1, 1) { name = name.Replace(" ", "_").ToLower() };
 			m.imageColor1 = Color.yellow; m.imageColor2 = Color.white;
 			return m;
 		}
@@ -106,22 +105,22 @@ public static partial class Scenes
 			seedMission, supplyMission, merchMission, happy,
 		};
 
-		GameObject NewCustomer(int id, string name, string sex, int age, string condition)
+		GameObject NewCustomer(int id, string name, string sex)
 		{
 			var go = Kit.Prefab(name.Split(' ')[0]);
 			go.tag = "NPC";
 			var p = go.AddComponent<Personality>();
-			p.id = id; p.customersName = name; p.customersSex = sex; p.customersAge = age; p.customersCondition = condition;
+			p.id = id; p.customersName = name; p.customersSex = sex;
 			go.GetComponent<CapsuleCollider>().center = Vector3.up;
 			Kit.Go("Head", go.transform, new Vector3(0, 1.7f, 0));
 			return go;
 		}
 		customers = new[]
 		{
-			NewCustomer(1, "Dave Miller", "M", 34, "Back pain"),
-			NewCustomer(2, "Rosa Alvarez", "F", 52, "Glaucoma"),
-			NewCustomer(3, "Tyrone Banks", "M", 27, "Insomnia"),
-			NewCustomer(4, "Kim Park", "F", 41, "Migraines"),
+			NewCustomer(1, "Dave Miller", "M"),
+			NewCustomer(2, "Rosa Alvarez", "F"),
+			NewCustomer(3, "Tyrone Banks", "M"),
+			NewCustomer(4, "Kim Park", "F"),
 		};
 
 		GameObject NewCriminal(string name, bool sneak)
@@ -154,7 +153,7 @@ public static partial class Scenes
 		var indoor = Kit.Spot("Indoor", new Vector3(-5, 2.2f, -4.5f), new Vector3(1, 1, 3));
 		var outdoor = Kit.Spot("Outdoor", new Vector3(0, 4, -24), new Vector3(0, 1.5f, -6));
 		var customerCam = Kit.Spot("CustomerCam", new Vector3(0, 1.7f, 3), new Vector3(0, 1.2f, 0));
-		var weedCam = Kit.Spot("WeedCam", new Vector3(-5.5f, 2.2f, 1.2f), new Vector3(-5.5f, 0.3f, 4));
+		var weedCam = Kit.Spot("WeedCam", new Vector3(-5.5f, 2.2f, 1.2f), new Vector3(-5.5f, 0.3f, 5));
 		var pcPosition = Kit.Spot("PCPosition", new Vector3(6, 1.4f, 3), new Vector3(7.5f, 1.2f, 3));
 		Transform Street(string spot, string trigger, float x, float z)
 		{
@@ -219,7 +218,7 @@ public static partial class Scenes
 		Kit.Box(line.gameObject, new Vector3(1, 0.2f, 1), new Vector3(0, 0.1f, 0), true);
 		line.baseCapacity = 3;
 		line.door = door;
-		line.waitAreas = new[] { new Vector3(3, 0, -2), new Vector3(4.5f, 0, -2), new Vector3(3, 0, -4), new Vector3(4.5f, 0, -4) }
+		line.waitAreas = new[] { new Vector3(4, 0, -2), new Vector3(5.5f, 0, -2), new Vector3(4, 0, -4), new Vector3(5.5f, 0, -4) }
 			.Select((p, i) => Kit.Add<WaitArea>("WaitArea" + (i + 1), null, p)).ToArray();
 		var guard = Kit.Add<SecurityGuard>("SecurityGuard", null, new Vector3(-2, 0, -5));
 		guard.gameObject.SetActive(false);
@@ -228,15 +227,15 @@ public static partial class Scenes
 		Kit.Box(enter.gameObject, new Vector3(3, 2, 4), Vector3.up, true);
 		enter.security = guard;
 
-		// The grow area, the stats board, the poster, the jars on the shelf
+		// The grow area with the poster above it, the stats board on the counter, the jars on the shelf
 		for (int i = 0; i < 4; i++)
 		{
 			var place = Kit.Add<PlaceHolder>("Place" + (i + 1), null, new Vector3(-7 + i, 0, 4));
 			Kit.Box(place.gameObject, new Vector3(0.8f, 0.6f, 0.8f), new Vector3(0, 0.3f, 0));
 			place.hudSpot = Kit.Go("Hud", place.transform, new Vector3(0, 1.5f, 0));
 		}
-		Kit.Box(Kit.Add<StatsClick>("Stats", null, new Vector3(2.5f, 1.6f, 5.8f)).gameObject, new Vector3(1, 0.8f, 0.1f), Vector3.zero);
-		var poster = Kit.Add<WeedPoster>("Poster", null, new Vector3(-2, 1.8f, 5.8f)).gameObject;
+		Kit.Box(Kit.Add<StatsClick>("Stats", null, new Vector3(-1.8f, 1.3f, 0.6f)).gameObject, new Vector3(0.6f, 0.5f, 0.3f), Vector3.zero);
+		var poster = Kit.Add<WeedPoster>("Poster", null, new Vector3(-5.5f, 2, 5.9f)).gameObject;
 		Kit.Box(poster, new Vector3(0.8f, 1.2f, 0.1f), Vector3.zero);
 		poster.AddComponent<AppleDisable>();
 		var shelf = Kit.Add<JarController>("Shelf", null, new Vector3(0, 1.8f, 5.6f));
@@ -309,9 +308,8 @@ public static partial class Scenes
 		player.AddComponent<CamNav>();
 		camera.target = player.transform;
 
-		// UI LAYER: Scenes.BuildGameUi (play/GameUi.cs, branch `classes`) builds the UIManager with its
-		// DF-GUI children, the StatManager and the TutorialUI. Its call goes here, and the tutorial's
-		// `tut` takes the TutorialUI it returns.
+		// UI LAYER: the call of Scenes.BuildGameUi (play/GameUi.cs, branch `classes`) goes here; it builds the
+		// UIManager with its DF-GUI children, the StatManager and the TutorialUI that the tutorial shows.
 		TutorialUI tutorialUi = null;
 
 		var start = managers.AddComponent<StartManager>();
