@@ -308,9 +308,9 @@ public static partial class Scenes
 		player.AddComponent<CamNav>();
 		camera.target = player.transform;
 
-		// UI LAYER: the call of Scenes.BuildGameUi (play/GameUi.cs, branch `classes`) goes here; it builds the
-		// UIManager with its DF-GUI children, the StatManager and the TutorialUI that the tutorial shows.
-		TutorialUI tutorialUi = null;
+		// The UI layer (play/GameUi.cs): the UIManager with its DF-GUI children, the StatManager, the NPC
+		// camera, and the TutorialUI that the tutorial shows.
+		BuildGameUi(pcPosition, weedCam, customerCam, out var tutorialUi);
 
 		var start = managers.AddComponent<StartManager>();
 		start.outdoorPosition = outdoor;
