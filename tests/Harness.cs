@@ -20,6 +20,18 @@ public abstract class GameTest : IDisposable
 		Host.Start();
 	}
 
+	/// <summary>A returning player (SD chosen, the tutorial done) with these prefs, in the Game scene
+	/// once the load screen has faded.</summary>
+	protected static void Returning(params (string key, int value)[] prefs)
+	{
+		PlayerPrefs.SetInt("Quality", 0);
+		PlayerPrefs.SetInt("First", 0);
+		foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
+		Host.Start();
+		Do("wait 3");
+		Assert.Equal("Game", Engine.LoadedLevel);
+	}
+
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	protected static string Do(params string[] commands) => string.Concat(commands.Select(Host.Execute));
 
