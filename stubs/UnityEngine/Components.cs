@@ -212,6 +212,7 @@ namespace UnityEngine
 			get => materials.FirstOrDefault();
 			set => materials = new[] { value };
 		}
+		public Material sharedMaterial { get => material; set => material = value; }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -245,6 +246,20 @@ namespace UnityEngine
 		public Color GetPixel(int x, int y) => pixels[y * width + x];
 		public void SetPixels(Color[] colors) { for (int i = 0; i < pixels.Length; i++) pixels[i] = colors[i]; }
 		public Color32[] GetPixels32() => (Color32[])pixels.Clone();
+		/// <summary>The pixels of a mip level: each the average of its square of the full texture.</summary>
+		public Color32[] GetPixels32(int miplevel)
+		{
+			int s = 1 << miplevel, w = Math.Max(1, width >> miplevel), h = Math.Max(1, height >> miplevel);
+			var mip = new Color32[w * h];
+			for (int i = 0; i < mip.Length; i++)
+			{
+				var square = Enumerable.Range(0, s * s).Select(k => (x: i % w * s + k % s, y: i / w * s + k / s))
+					.Where(p => p.x < width && p.y < height).Select(p => pixels[p.y * width + p.x]).ToList();
+				byte Mean(Func<Color32, byte> channel) => (byte)(square.Sum(c => channel(c)) / square.Count);
+				mip[i] = new Color32(Mean(c => c.r), Mean(c => c.g), Mean(c => c.b), Mean(c => c.a));
+			}
+			return mip;
+		}
 		public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
 		public void Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; }
 		public void Apply() { }

@@ -91,6 +91,7 @@ namespace UnityEngine
 		}
 
 		public Transform transform => (Transform)components[0];
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);

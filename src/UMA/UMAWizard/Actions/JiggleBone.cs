@@ -114,9 +114,9 @@ namespace UMA.UMAWizard.Actions
 				Vector3 diff = dynamicPos - point;
 				float mag = diff.magnitude;
 				// Scale follows the distance from the rest point: mag 0.5 with frontStretch 0.2
-				// gives x and y 1.1 and z 0.9.
+				// and sideStretch 0.15 gives x 1.1, y 1.075 and z 0.9.
 				float front = 1.0f + ((mag * -frontStretch) * -1.0f);
-				float side = 1.0f + ((mag * -frontStretch) * -1.0f);
+				float side = 1.0f + ((mag * -sideStretch) * -1.0f);
 				float up = 1.0f + (mag * -frontStretch);
 				transform.localScale = new Vector3(front, side, up);
 			}

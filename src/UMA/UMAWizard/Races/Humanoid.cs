@@ -218,6 +218,7 @@ namespace UMA.UMAWizard.Races {
 		0.0f, 2.0f,
 		0.0f, 2.0f,
         0.0f, 2.0f,
+        0.0f, 2.0f,
         0.0f, 2.0f
 	};
 
