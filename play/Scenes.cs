@@ -5,5 +5,6 @@ public static partial class Scenes
 {
 	public static void Register()
 	{
+		Engine.RegisterScene("UMA", BuildUma);
 	}
 }

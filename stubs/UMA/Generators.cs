@@ -12,8 +12,8 @@ namespace UMA
 	{
 		public bool fitAtlas, usePRO, AtlasCrop, convertRenderTexture, convertMipMaps;
 		public TextureMerge textureMerge;
-		public int maxPixels, atlasResolution = 4096;
-		public string[] textureNameList = { "_MainTex", "_BumpMap" };
+		public int maxPixels, atlasResolution;
+		public string[] textureNameList;
 		public abstract void addDirtyUMA(UMAData umaToAdd);
 		public abstract bool IsIdle();
 	}
@@ -22,11 +22,11 @@ namespace UMA
 	public class UMAGenerator : UMAGeneratorBase
 	{
 		public UMAData umaData;
-		public int meshUpdates, maxMeshUpdates = 1;
+		public int meshUpdates, maxMeshUpdates;
 		public Transform textureMergePrefab;
-		public Matrix4x4 tempMatrix = Matrix4x4.identity;
+		public Matrix4x4 tempMatrix;
 		public MonoBehaviour meshCombiner;
-		public string unityVersion = "";
+		public string unityVersion;
 		readonly List<UMAData> dirtyUMAs = new List<UMAData>();
 
 		public override void addDirtyUMA(UMAData umaToAdd) => dirtyUMAs.Add(umaToAdd);

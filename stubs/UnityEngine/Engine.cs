@@ -119,8 +119,8 @@ namespace UnityEngine
 			if (o is GameObject go)
 			{
 				foreach (Transform child in go.transform) DestroyNow(child.gameObject);
-				foreach (var c in go.components.AsEnumerable().Reverse().ToList()) DestroyNow(c);
-				go.destroyed = true;
+				foreach (var c in go.components.Skip(1).Reverse().ToList()) DestroyNow(c);
+				go.destroyed = go.transform.destroyed = true;
 				go.transform.parentT?.children.Remove(go.transform);
 				objects.Remove(go);
 				return;
