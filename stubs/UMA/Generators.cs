@@ -4,6 +4,7 @@
 // generator's steps (UMAGeneratorCoroutineThreaded, TextureProcessIndieThreadedCoroutine).
 // Nothing is drawn: a mesh or atlas step is work that finishes.
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 
 namespace UMA
@@ -87,21 +88,24 @@ namespace UMA
 	}
 
 	/// <summary>A step whose work is done by the threaded generator's worker thread, or by the step
-	/// itself when single-threaded; it finishes on the main thread once that work is done.</summary>
+	/// itself when single-threaded; it finishes on the main thread once that work is done. Frames run
+	/// faster than real time here, so a step waits (a second at most) for the worker's part.</summary>
 	public abstract class ThreadedWorkerCoroutine : WorkerCoroutine
 	{
 		public bool singleThreaded;
-		volatile bool worked, aborted;
+		readonly ManualResetEventSlim worked = new ManualResetEventSlim();
+		volatile bool aborted;
 		public void ThreadedWorkerFunction(object abortHandler)
 		{
-			if (!aborted) worked = true;
+			if (!aborted) worked.Set();
 		}
 		public void Abort() => aborted = true;
 		protected override bool Step()
 		{
 			if (singleThreaded) ThreadedWorkerFunction(null);
-			if (worked) Finish();
-			return worked;
+			if (!worked.Wait(1000)) return false;
+			Finish();
+			return true;
 		}
 		protected virtual void Finish() { }
 	}
