@@ -17,6 +17,14 @@ public class UmaTests : GameTest
 	static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 	static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1e-3f;
 
+	/// <summary>A wizard panel: shows a tool in its OnGUI and keeps what the player picked.</summary>
+	class Panel : MonoBehaviour
+	{
+		internal System.Func<string> tool;
+		internal string picked;
+		void OnGUI() => picked = picked ?? tool();
+	}
+
 	public override void Dispose()
 	{
 		Do("quit");
@@ -170,6 +178,7 @@ public class UmaTests : GameTest
 	public void PresetsLoadAndTransferAndToolsGiveTheirResults()
 	{
 		var look = Do("load UMA", "wait 0.1", "look");
+		Assert.Contains("camera at (0.0, 1.0, 10.0)", look);
 		var breasts = Avatar.GetComponent<MovingBreasts>();
 		var preset = new Defaults.Action_MovingBreasts();
 		preset.LoadExisting(breasts);
@@ -184,20 +193,27 @@ public class UmaTests : GameTest
 		Assert.Equal(new[] { 0, 1 }, states);
 
 		var sliders = Enumerable.Repeat(1.95f, 46).ToArray();
-		GUITools.ShowHumanShapeControls(sliders, true, Humanoid.SHAPE_SECTION_HEAD);
 		Humanoid.RandomizeShapeControls(sliders, Humanoid.SHAPE_SECTION_HEAD, true);
 		Assert.InRange(sliders[45], 1.85f, 2);
 		var context = Find<UMAContext>();
 		EnvironmentTools.LoadPreviewResources(out var previews, out var textures, context.slotLibrary);
 		Assert.Equal("FemaleFace", textures[previews["FemaleFace"]].name);
 		Assert.Null(GUITools.ShowAllSlotPreviews(context.slotLibrary, null, null, textures));
+		var panel = new GameObject("Panel").AddComponent<Panel>();
+		panel.tool = () =>
+		{
+			GUITools.ShowHumanShapeControls(sliders, true, Humanoid.SHAPE_SECTION_HEAD);
+			return GUITools.ProposeOverlaysInLibrary(context.overlayLibrary, "", null, new[] { 1, 3, 2, 2, 2, 2, 2, 2, 2, 2 }, 2);
+		};
+		look = Do("wait 0.1", "look").Replace("\r", "");
+		Assert.Contains("Eye rotation", look);
+		Assert.DoesNotContain("EyeOverlay\n", look);
 		Do("click Select");
-		Assert.Equal("EyeOverlayAdjust", GUITools.ProposeOverlaysInLibrary(context.overlayLibrary, "", null, new[] { 1, 3, 2, 2, 2, 2, 2, 2, 2, 2 }, 2));
+		Assert.Equal("EyeOverlayAdjust", panel.picked);
 		int axis = 4;
 		float adjust = 0.5f;
 		Assert.True(GUITools.FriendlyTransformControls("Turn", ref axis, ref adjust, -1, 1) && axis == 1 && adjust == 0);
 
-		Assert.Contains("camera at (0.0, 1.0, 10.0)", look);
 		Assert.True(Near(new Vector3(10, 0, 10), GameObject.Find("Basic Scene/Floor").GetComponent<MeshFilter>().sharedMesh.vertices[2]));
 		SceneTools.DrawGUIRectangle(new Rect(0, 0, 10, 10), Color.green);
 		Assert.Equal(Color.green, GUI.skin.box.normal.background.GetPixel(0, 0));
