@@ -8,5 +8,6 @@ public static partial class Scenes
 		Engine.RegisterScene("Load", BuildLoad);
 		Engine.RegisterScene("Game", BuildGame);
 		Engine.RegisterScene("Promo1", BuildPromo);
+		Engine.RegisterScene("UMA", BuildUma);
 	}
 }
