@@ -258,7 +258,6 @@ namespace UnityEngine
 			return mip;
 		}
 		public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
-		public void Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; }
 		public void Apply() { }
 	}
 	public class Mesh : Object
@@ -346,7 +345,6 @@ namespace UnityEngine
 			SetFloat(name, dampTime <= deltaTime ? value : Mathf.Lerp(GetFloat(name), value, deltaTime / dampTime));
 		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
 		public void SetTrigger(string name) => parameters[name] = true;
-		public void ResetTrigger(string name) => parameters.Remove(name);
 		public void SetLayerWeight(int layer, float weight) { }
 		public void SetIKPositionWeight(AvatarIKGoal goal, float w) { var v = Ik(goal); v.posWeight = w; ik[goal] = v; }
 		public void SetIKRotationWeight(AvatarIKGoal goal, float w) { var v = Ik(goal); v.rotWeight = w; ik[goal] = v; }

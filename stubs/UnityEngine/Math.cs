@@ -57,19 +57,12 @@ namespace UnityEngine
 			float d = Dot(onNormal, onNormal);
 			return d < 1e-12f ? zero : onNormal * (Dot(v, onNormal) / d);
 		}
-		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 normal) => v - Project(v, normal);
 		public static float Angle(Vector3 from, Vector3 to)
 		{
 			float d = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
 			return d < 1e-15f ? 0 : MathF.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
 		}
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) => Lerp(a, b, t);
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - current; float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(global::System.Numerics.Vector3.Min(a.N, b.N));
@@ -89,13 +82,6 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Vector4
-	{
-		public float x, y, z, w;
-		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-	}
-
-	[Serializable]
 	public struct Quaternion
 	{
 		public float x, y, z, w;
@@ -111,16 +97,10 @@ namespace UnityEngine
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(global::System.Numerics.Quaternion.Inverse(q.N));
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) =>
 			new Quaternion(global::System.Numerics.Quaternion.Slerp(a.N, b.N, Mathf.Clamp01(t)));
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Slerp(a, b, t);
 		public static float Angle(Quaternion a, Quaternion b)
 		{
 			float d = MathF.Min(MathF.Abs(global::System.Numerics.Quaternion.Dot(a.N, b.N)), 1f);
 			return d > 0.999999f ? 0 : MathF.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float angle = Angle(from, to);
-			return angle == 0 ? to : Slerp(from, to, MathF.Min(1f, maxDegrees / angle));
 		}
 		public static Quaternion FromToRotation(Vector3 from, Vector3 to)
 		{
@@ -196,15 +176,7 @@ namespace UnityEngine
 			get { global::System.Numerics.Matrix4x4.Invert(N, out var r); return new Matrix4x4(r); }
 		}
 		public Vector3 MultiplyPoint(Vector3 v) => new Vector3(global::System.Numerics.Vector3.Transform(v.N, N));
-		public Vector3 MultiplyPoint3x4(Vector3 v) => MultiplyPoint(v);
 		public Vector3 MultiplyVector(Vector3 v) => new Vector3(global::System.Numerics.Vector3.TransformNormal(v.N, N));
-		public Vector4 GetColumn(int i) => i switch
-		{
-			0 => new Vector4(m00, m10, m20, m30),
-			1 => new Vector4(m01, m11, m21, m31),
-			2 => new Vector4(m02, m12, m22, m32),
-			_ => new Vector4(m03, m13, m23, m33)
-		};
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4(b.N * a.N);
 	}
 
@@ -222,13 +194,6 @@ namespace UnityEngine
 		public static Color cyan => new Color(0, 1, 1);
 		public static Color magenta => new Color(1, 0, 1);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-		public static Color grey => gray;
-		public static Color clear => new Color(0, 0, 0, 0);
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
 		public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
 		public static Color operator *(Color a, float b) => new Color(a.r * b, a.g * b, a.b * b, a.a * b);
 		public static implicit operator Color32(Color c) =>
@@ -250,10 +215,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public float xMin => x;
-		public float yMin => y;
-		public float xMax => x + width;
-		public float yMax => y + height;
 		public Vector2 center => new Vector2(x + width / 2, y + height / 2);
 		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 		public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
@@ -270,25 +231,13 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = MathF.PI;
 		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float Epsilon = float.Epsilon;
 		public static float Abs(float f) => MathF.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);
 		public static float Sign(float f) => f >= 0 ? 1 : -1;
-		public static float Sqrt(float f) => MathF.Sqrt(f);
 		public static float Pow(float f, float p) => MathF.Pow(f, p);
-		public static float Sin(float f) => MathF.Sin(f);
-		public static float Cos(float f) => MathF.Cos(f);
 		public static float Tan(float f) => MathF.Tan(f);
-		public static float Asin(float f) => MathF.Asin(f);
-		public static float Acos(float f) => MathF.Acos(f);
-		public static float Atan(float f) => MathF.Atan(f);
-		public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-		public static float Exp(float f) => MathF.Exp(f);
-		public static float Log(float f) => MathF.Log(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
@@ -297,43 +246,21 @@ namespace UnityEngine
 		public static int RoundToInt(float f) => (int)Round(f);
 		public static float Floor(float f) => MathF.Floor(f);
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
-		public static float Ceil(float f) => MathF.Ceiling(f);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float LerpAngle(float a, float b, float t)
-		{
-			float d = Repeat(b - a, 360);
-			if (d > 180) d -= 360;
-			return a + d * Clamp01(t);
-		}
-		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
-		public static float MoveTowards(float cur, float target, float maxDelta) =>
-			Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta;
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
-		public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Abs(t - length); }
-		public static float SmoothStep(float from, float to, float t) { t = Clamp01(t); t = t * t * (3 - 2 * t); return from + (to - from) * t; }
 		public static float DeltaAngle(float a, float b) { float d = Repeat(b - a, 360); return d > 180 ? d - 360 : d; }
-		public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), 1e-6f);
 	}
 
 	/// <summary>Unity's Random: Range with an exclusive int maximum, inclusive float one.</summary>
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		public static int seed { set => rng = new System.Random(value); }
 		public static float value => (float)rng.NextDouble();
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
-		public static Vector3 insideUnitSphere
-		{
-			get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; }
-		}
-		public static Vector2 insideUnitCircle
-		{
-			get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.magnitude > 1); return v; }
-		}
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool destroyed;
 
 		public virtual string name { get => objectName; set => objectName = value; }
-		public int GetInstanceID() => id;
 		internal Object Copy()
 		{
 			var copy = (Object)MemberwiseClone();
@@ -168,7 +167,6 @@ namespace UnityEngine
 			return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>
 			Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 	}
@@ -215,7 +213,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 
 		public static void print(object message) => Debug.Log(message);
 

@@ -51,8 +51,6 @@ namespace UnityEngine
 		public static void Save() =>
 			File.WriteAllLines(Path, values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
 		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) => values.Remove(key);
-		public static void DeleteAll() => values.Clear();
 		public static void SetInt(string key, int value) => values[key] = value.ToString(CultureInfo.InvariantCulture);
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) =>
@@ -68,7 +66,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform =>
 			Enum.TryParse(Environment.GetEnvironmentVariable("PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.Android;
-		public static string loadedLevelName => Engine.LoadedLevel;
 		public static void LoadLevel(string name) => Engine.RequestLevel(name);
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
 	}
@@ -102,7 +99,6 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}

@@ -33,8 +33,6 @@ namespace UnityEngine
 			if (wasActive != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !wasActive);
 		}
 		public Transform root => parentT == null ? this : parentT.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 		public bool IsChildOf(Transform p) => this == p || parentT != null && parentT.IsChildOf(p);
 		public Transform Find(string path)
@@ -47,7 +45,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
 
 		public Matrix4x4 localToWorldMatrix =>
 			parentT == null ? Matrix4x4.TRS(localPosition, localRotation, localScale)
@@ -65,7 +62,6 @@ namespace UnityEngine
 			set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 right => rotation * Vector3.right;
@@ -74,24 +70,15 @@ namespace UnityEngine
 		public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint(p);
 		public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint(p);
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Translate(Vector3 v) => Translate(v, Space.Self);
 		public void Translate(Vector3 v, Space space) => position += space == Space.Self ? TransformDirection(v) : v;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
 		public void Rotate(Vector3 euler, Space space)
 		{
 			var q = Quaternion.Euler(euler);
 			if (space == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-		public void Rotate(Vector3 axis, float angle, Space space)
-		{
-			if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
