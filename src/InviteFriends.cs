@@ -8,7 +8,7 @@ public class InviteFriends : MonoBehaviour {
 	public dfButton button;
 
 	void Start () {
-		if (!Manager.Instance.Social) gameObject.SetActive(false);
+		if (!Manager.Instance.Social || !Manager.Instance.Social.isActiveAndEnabled) gameObject.SetActive(false);
 		else UpdateButton();
 	}
 

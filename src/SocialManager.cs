@@ -142,6 +142,9 @@ public class SocialManager : MonoBehaviour
         if (day == PlayerPrefs.GetInt("IDAY", -1))
             maxInvites = PlayerPrefs.GetInt("IMAX", 5);
         else
+        {
             PlayerPrefs.SetInt("IDAY", System.DateTime.Now.DayOfYear);
+            PlayerPrefs.SetInt("IMAX", maxInvites);
+        }
     }
 }
