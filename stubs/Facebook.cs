@@ -21,6 +21,8 @@ public static class FB
 
 	public static bool IsLoggedIn { get; private set; }
 
+	static FB() => UnityEngine.Engine.Restarted += () => IsLoggedIn = false;
+
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity) => onInitComplete?.Invoke();
 	public static void PublishInstall(FacebookDelegate callback) => callback?.Invoke(new FBResult("{}"));
 

@@ -37,7 +37,11 @@ public static class LeanTween
 {
 	static readonly List<LTDescr> tweens = new List<LTDescr>();
 
-	static LeanTween() => Engine.Tick += Update;
+	static LeanTween()
+	{
+		Engine.Tick += Update;
+		Engine.Restarted += tweens.Clear;
+	}
 
 	static void Update()
 	{

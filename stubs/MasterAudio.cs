@@ -9,6 +9,14 @@ public static class MasterAudio
 	public static string PlaylistClip;
 	public static bool PlaylistMuted;
 
+	static MasterAudio() => UnityEngine.Engine.Restarted += () =>
+	{
+		SoundsPlayed.Clear();
+		MutedBuses.Clear();
+		PlaylistClip = null;
+		PlaylistMuted = false;
+	};
+
 	public static void PlaySound(string sound, float volume = 1) => SoundsPlayed.Add(sound);
 	public static void TriggerPlaylistClip(string clip) => PlaylistClip = clip;
 	public static void MutePlaylist() => PlaylistMuted = true;

@@ -26,6 +26,7 @@ namespace SponsorPay
 
 	public static class SponsorPayPluginMonoBehaviour
 	{
-		public static readonly SponsorPayPlugin PluginInstance = new SponsorPayPlugin();
+		public static SponsorPayPlugin PluginInstance { get; private set; } = new SponsorPayPlugin();
+		static SponsorPayPluginMonoBehaviour() => UnityEngine.Engine.Restarted += () => PluginInstance = new SponsorPayPlugin();
 	}
 }

@@ -32,6 +32,8 @@ public static class Unibiller
 		new PurchasableItem("weedshop.cash4", "$49.99", true),
 	};
 
+	static Unibiller() => UnityEngine.Engine.Restarted += () => { onBillerReady = null; onPurchaseComplete = null; };
+
 	public static event Action<UnibillState> onBillerReady;
 	public static event Action<PurchasableItem> onPurchaseComplete;
 	/// <summary>Nothing is refunded here.</summary>

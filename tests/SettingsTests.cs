@@ -1,7 +1,6 @@
 // Load screen, settings toggles, cash packs and offer wall, invites, links, saving.
 using System;
 using System.IO;
-using System.Reflection;
 using SponsorPay;
 using UnityEngine;
 using Xunit;
@@ -31,7 +30,6 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void LoadScreenPicksQualityStartsMusicAndFadesIntoGame()
 	{
-		MasterAudio.PlaylistClip = null;
 		Assert.Contains("HD: button HD", Do("look"));
 		Do("click HD");
 		Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
@@ -45,17 +43,13 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void SettingsToggleSoundMusicVideoAndAreKept()
 	{
-		MasterAudio.UnmuteBus("SFX");
-		MasterAudio.UnmutePlaylist();
 		Returning();
 		Do("click Sound", "click Music", "click Video");
 		Assert.Contains("SFX", MasterAudio.MutedBuses);
 		Assert.True(MasterAudio.PlaylistMuted);
 		Assert.NotNull(GameObject.Find("SceneryHD"));
 		Assert.Null(GameObject.Find("ScenerySD"));
-		MasterAudio.UnmuteBus("SFX");
-		MasterAudio.UnmutePlaylist();
-		Host.Start(); // a new start: the device plays again, the saved settings mute it
+		Host.Start(); // a new start: the saved settings mute the device again
 		Assert.Contains("SFX", MasterAudio.MutedBuses);
 		Assert.True(MasterAudio.PlaylistMuted);
 		var look = Do("wait 8", "look");
@@ -74,8 +68,6 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void CashPageBuysUnpaidAndOfferWallCreditsOncePerTransaction()
 	{
-		// Earlier starts in this process left their BillingManagers on the biller's event.
-		typeof(Unibiller).GetField("onPurchaseComplete", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Returning();
 		int cash = Game.Instance.Cash;
 		var look = Do("click NavPc", "wait 2", "click Cash", "look");

@@ -27,6 +27,8 @@ namespace UnityEngine
 		public static readonly List<Exception> Errors = new List<Exception>();
 		/// <summary>Raised each frame after the scripts' Update, for the engine's own static services.</summary>
 		public static event Action Tick;
+		/// <summary>Raised when the game starts anew, for the plug-ins' static state.</summary>
+		internal static event Action Restarted;
 
 		internal class Invocation
 		{
@@ -67,6 +69,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			doomed.Clear();
 			pendingLevel = null;
+			Restarted?.Invoke();
 		}
 
 		internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => g.InScene).ToList();
