@@ -32,6 +32,7 @@ namespace UnityEngine
 			if (worldPositionStays) { position = pos; rotation = rot; }
 			if (wasActive != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !wasActive);
 		}
+		public int childCount => children.Count;
 		public Transform root => parentT == null ? this : parentT.root;
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 		public bool IsChildOf(Transform p) => this == p || parentT != null && parentT.IsChildOf(p);
