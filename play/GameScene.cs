@@ -113,6 +113,9 @@ public static partial class Scenes
 			p.id = id; p.customersName = name; p.customersSex = sex;
 			go.GetComponent<CapsuleCollider>().center = Vector3.up;
 			Kit.Go("Head", go.transform, new Vector3(0, 1.7f, 0));
+			var ik = go.GetComponent<FootIK>();
+			ik.leftFootObj = Kit.Go("LeftFoot", go.transform, new Vector3(-0.1f, 0, 0)).transform;
+			ik.rightFootObj = Kit.Go("RightFoot", go.transform, new Vector3(0.1f, 0, 0)).transform;
 			return go;
 		}
 		customers = new[]
@@ -237,7 +240,6 @@ public static partial class Scenes
 		Kit.Box(Kit.Add<StatsClick>("Stats", null, new Vector3(-1.8f, 1.3f, 0.6f)).gameObject, new Vector3(0.6f, 0.5f, 0.3f), Vector3.zero);
 		var poster = Kit.Add<WeedPoster>("Poster", null, new Vector3(-5.5f, 2, 5.9f)).gameObject;
 		Kit.Box(poster, new Vector3(0.8f, 1.2f, 0.1f), Vector3.zero);
-		poster.AddComponent<AppleDisable>();
 		var shelf = Kit.Add<JarController>("Shelf", null, new Vector3(0, 1.8f, 5.6f));
 		shelf.jars = new JarScript[6];
 		for (int i = 0; i < 6; i++)

@@ -43,6 +43,7 @@ public static partial class Scenes
 		var ad = Button("Ad", t);
 		ad.BackgroundSprite = "ad";
 		ad.Click += (c, e) => PlatformSpecific.AdvertisementAction();
+		On<AppleDisable>(ad);
 		On<SwapImage>(Sprite("Logo", t, "logo_leaf")).alternativeImage = "logo";
 		var invite = Button("Invite", t);
 		On<InviteFriends>(invite).button = invite;
