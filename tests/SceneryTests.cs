@@ -37,7 +37,7 @@ public class SceneryTests : GameTest
 		Assert.Equal(1, Bells);
 		Assert.True(board.transform.position.x > -13);
 		Assert.True(board.skater.GetBool("KickPush"));
-		Assert.NotEqual(0f, board.wheels[0].localEulerAngles.x);
+		Assert.NotEqual(0f, board.wheels[0].localRotation.eulerAngles.x);
 		Assert.Equal("Wallpaper", GameObject.Find("Walls").GetComponent<MeshRenderer>().materials[0].name);
 		Do("wait 7");
 		Assert.Equal(170, DoorY, 1);
