@@ -66,7 +66,7 @@ public class WeedScript : MonoBehaviour {
 			int[] progress = PlayerPrefsX.GetIntArray(pot.Place.name+"_weed");
 			
 			// Fewer than 6 saved values means no usable save, so this is a fresh planting that
-			// consumes a seed and sets the full grow time, e.g. wTime 3 gives 180 seconds.
+			// consumes a seed, sets the full grow time (e.g. wTime 3 gives 180 seconds) and is saved at once.
 			if(progress.GetLength(0) < 6){
 				
 				dalreno.Singleton<Inventory>.Instance.seedI.RemoveSeed(seed);
@@ -82,6 +82,8 @@ public class WeedScript : MonoBehaviour {
 					mites = 1;
 					
 				}
+				
+				SaveProgress();
 				
 			}else{
 				
