@@ -259,6 +259,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
+		public static int seed { set => rng = new System.Random(value); }
 		public static float value => (float)rng.NextDouble();
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
