@@ -218,6 +218,7 @@ public class AI : MonoBehaviour {
 		hasEntered = false;
 		left = false;
 		served = false;
+		waitArea = null;
 		waitTimer = 0f;
 		nav.speed = 1f;
 	}

@@ -22,6 +22,7 @@ public class SellButton : MonoBehaviour {
 		person = p;
 		quantity = Brain.Instance.WeedQuantity(person);
 		price = Brain.Instance.WeedPrice(person);
+		button.BackgroundSprite = "btn_sell";
 
 		if (quantity <= Game.Instance.Weed) {
 			button.IsInteractive = true;
