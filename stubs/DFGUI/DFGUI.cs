@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -44,32 +43,9 @@ public class dfControl : MonoBehaviour
 	internal void DoClick()
 	{
 		var args = new dfMouseEventArgs(this);
-		Signal("OnMouseDown", args);
-		Signal("OnClick", args);
-		Guard(() => Click?.Invoke(this, args));
-	}
-
-	void Signal(string message, dfMouseEventArgs args)
-	{
-		var signature = new[] { typeof(dfControl), typeof(dfMouseEventArgs) };
-		foreach (var c in GetComponents<MonoBehaviour>())
-		{
-			var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.Where(x => x.Name == message).OrderByDescending(x => x.GetParameters().Length)
-				.FirstOrDefault(x => x.GetParameters().Length == 0 || x.GetParameters().Select(p => p.ParameterType).SequenceEqual(signature));
-			if (m != null) Guard(() => m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { this, args }));
-		}
-	}
-
-	internal static void Guard(Action a)
-	{
-		try { a(); }
-		catch (Exception e)
-		{
-			var error = e is TargetInvocationException t ? t.InnerException : e;
-			Engine.Errors.Add(error);
-			Console.Error.WriteLine(error);
-		}
+		foreach (var message in new[] { "OnMouseDown", "OnClick" })
+			foreach (var c in GetComponents<MonoBehaviour>()) Messages.Call(c, message, this, args);
+		Engine.Guard(() => Click?.Invoke(this, args));
 	}
 }
 
@@ -144,7 +120,7 @@ public abstract class dfTweenPlayableBase : MonoBehaviour
 		Set(t);
 		if (t < 1) return;
 		elapsed = -1;
-		dfControl.Guard(() => TweenCompleted?.Invoke(this));
+		Engine.Guard(() => TweenCompleted?.Invoke(this));
 	}
 
 	void Set(float t)

@@ -167,10 +167,10 @@ namespace UnityEngine
 		{
 			if (!c) return;
 			var go = c.gameObject;
-			foreach (var m in go.GetComponents<MonoBehaviour>()) if (m.isActiveAndEnabled) Messages.Call(m, message, arg, true);
+			foreach (var m in go.GetComponents<MonoBehaviour>()) if (m.isActiveAndEnabled) Messages.Call(m, message, arg);
 			var body = go.GetComponentInParent<Rigidbody>();
 			if (body != null && body.gameObject != go)
-				foreach (var m in body.gameObject.GetComponents<MonoBehaviour>()) if (m.isActiveAndEnabled) Messages.Call(m, message, arg, true);
+				foreach (var m in body.gameObject.GetComponents<MonoBehaviour>()) if (m.isActiveAndEnabled) Messages.Call(m, message, arg);
 		}
 
 		/// <summary>The nearest collider on the ray.</summary>
@@ -362,8 +362,8 @@ namespace UnityEngine
 			foreach (var m in gameObject.GetComponents<MonoBehaviour>())
 				if (m.isActiveAndEnabled)
 				{
-					Messages.Call(m, "OnAnimatorMove", null, false);
-					Messages.Call(m, "OnAnimatorIK", 0, true);
+					Messages.Call(m, "OnAnimatorMove");
+					Messages.Call(m, "OnAnimatorIK", 0);
 				}
 		}
 	}

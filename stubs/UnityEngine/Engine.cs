@@ -172,7 +172,7 @@ namespace UnityEngine
 				if (!m.started && m.isActiveAndEnabled)
 				{
 					m.started = true;
-					if (Messages.Invoke(m, "Start", null, false) is IEnumerator routine) StartCoroutine(m, routine, "Start");
+					if (Messages.Invoke(m, "Start") is IEnumerator routine) StartCoroutine(m, routine, "Start");
 				}
 			Physics.Step();
 			foreach (var m in Live()) if (m.started && m.isActiveAndEnabled) Call(m, "Update");
@@ -215,7 +215,7 @@ namespace UnityEngine
 
 		public static void Pause(bool paused)
 		{
-			foreach (var m in Live()) Messages.Invoke(m, "OnApplicationPause", paused, true);
+			foreach (var m in Live()) Messages.Invoke(m, "OnApplicationPause", paused);
 		}
 
 		/// <summary>Quits as Unity does: OnApplicationQuit, the scene destroyed, the prefs saved.</summary>
@@ -226,12 +226,19 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		static void Guard(Action a)
+		internal static void Guard(Action a)
 		{
 			try { a(); }
-			catch (Exception e) { Errors.Add(e); Console.Error.WriteLine(e); }
+			catch (Exception e) { Report(e); }
 		}
-		internal static void Call(Component c, string method) => Messages.Invoke(c, method, null, false);
+		/// <summary>An exception a script threw: logged, and the frame goes on, as in Unity.</summary>
+		internal static void Report(Exception e)
+		{
+			if (e is TargetInvocationException t) e = t.InnerException;
+			Errors.Add(e);
+			Console.Error.WriteLine(e);
+		}
+		internal static void Call(Component c, string method) => Messages.Invoke(c, method);
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
 		{
@@ -256,7 +263,7 @@ namespace UnityEngine
 				var top = c.routines.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { Errors.Add(e); Console.Error.WriteLine(e); c.done = true; return; }
+				catch (Exception e) { Report(e); c.done = true; return; }
 				if (!more)
 				{
 					c.routines.Pop();
@@ -274,7 +281,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Unity's messages: methods found by name, private ones too, with or without their argument.</summary>
+	/// <summary>Unity's messages: methods found by name, private ones too, with their arguments or none.</summary>
 	static class Messages
 	{
 		static readonly Dictionary<(Type, string), MethodInfo[]> cache = new Dictionary<(Type, string), MethodInfo[]>();
@@ -286,32 +293,33 @@ namespace UnityEngine
 			for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(m => m.Name == name && m.GetParameters().Length <= 1).ToArray();
+					.Where(m => m.Name == name).ToArray();
 				if (found.Length > 0) break;
 			}
 			return cache[(type, name)] = found;
 		}
 
-		internal static bool Call(object target, string name, object arg, bool hasArg)
+		internal static bool Call(object target, string name, params object[] args)
 		{
 			if (Find(target.GetType(), name).Length == 0) return false;
-			Invoke(target, name, arg, hasArg);
+			Invoke(target, name, args);
 			return true;
 		}
 
-		internal static object Invoke(object target, string name, object arg, bool hasArg)
+		/// <summary>Calls the method that takes these arguments, else the one that takes none; a missing
+		/// argument is its type's default.</summary>
+		internal static object Invoke(object target, string name, params object[] args)
 		{
 			var methods = Find(target.GetType(), name);
 			if (methods.Length == 0) return null;
-			var m = methods.FirstOrDefault(x => x.GetParameters().Length == (hasArg ? 1 : 0)) ?? methods[0];
+			var m = methods.FirstOrDefault(x => x.GetParameters().Length == args.Length)
+				?? methods.FirstOrDefault(x => x.GetParameters().Length == 0) ?? methods[0];
 			var ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? null
-				: new[] { hasArg ? arg : ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null };
-			try { return m.Invoke(target, args); }
+			var call = ps.Select((p, i) => i < args.Length ? args[i] : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
+			try { return m.Invoke(target, call); }
 			catch (TargetInvocationException e)
 			{
-				Engine.Errors.Add(e.InnerException);
-				Console.Error.WriteLine(e.InnerException);
+				Engine.Report(e);
 				return null;
 			}
 		}

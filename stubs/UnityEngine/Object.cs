@@ -151,7 +151,7 @@ namespace UnityEngine
 			bool received = false;
 			foreach (var c in components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed)
-					received |= Messages.Call(c, method, value, value != null);
+					received |= Messages.Call(c, method, value == null ? new object[0] : new[] { value });
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
@@ -220,7 +220,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
 		public Coroutine StartCoroutine(string method, object value)
 		{
-			var routine = (IEnumerator)Messages.Invoke(this, method, value, value != null);
+			var routine = (IEnumerator)Messages.Invoke(this, method, value == null ? new object[0] : new[] { value });
 			return routine == null ? null : Engine.StartCoroutine(this, routine, method);
 		}
 		public void StopCoroutine(string method) => Engine.StopCoroutines(this, c => c.method == method);
