@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Random = UnityEngine.Random;
 using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +18,13 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("PLAYERPREFS", prefsFile);
 		PlayerPrefs.Reload();
 		Engine.Errors.Clear();
+		Start();
+	}
+
+	/// <summary>A new start of the game, from one fixed seed, so that chance decides alike on every run.</summary>
+	protected static void Start()
+	{
+		Random.seed = 1;
 		Host.Start();
 	}
 
@@ -27,7 +35,7 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.SetInt("Quality", 0);
 		PlayerPrefs.SetInt("First", 0);
 		foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
-		Host.Start();
+		Start();
 		Do("wait 3");
 		Assert.Equal("Game", Engine.LoadedLevel);
 	}

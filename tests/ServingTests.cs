@@ -45,7 +45,7 @@ public class ServingTests : GameTest
 		var prefs = File.ReadAllText(prefsFile);
 		Assert.Contains("Quality\t2", prefs);
 		Assert.Contains("First\t0", prefs);
-		Host.Start();
+		Start();
 		seen = Do("wait 8", "look");
 		Assert.Contains("Stock:", seen);
 		Assert.DoesNotContain("Tutorial", seen);

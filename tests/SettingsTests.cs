@@ -36,7 +36,7 @@ public class SettingsTests : GameTest
 		Assert.Equal("rasta", MasterAudio.PlaylistClip);
 		Do("wait 2");
 		Assert.Equal("Game", Engine.LoadedLevel);
-		Host.Start();
+		Start();
 		Assert.DoesNotContain("QualitySelect", Do("look"));
 	}
 
@@ -49,7 +49,7 @@ public class SettingsTests : GameTest
 		Assert.True(MasterAudio.PlaylistMuted);
 		Assert.NotNull(GameObject.Find("SceneryHD"));
 		Assert.Null(GameObject.Find("ScenerySD"));
-		Host.Start(); // a new start: the saved settings mute the device again
+		Start(); // a new start: the saved settings mute the device again
 		Assert.Contains("SFX", MasterAudio.MutedBuses);
 		Assert.True(MasterAudio.PlaylistMuted);
 		var look = Do("wait 8", "look");
