@@ -49,7 +49,7 @@ public static class Host
 			case "key":
 				var parts = arg.Split(' ');
 				float held = parts.Length > 1 ? Number(parts[1]) : 0;
-				Input.Press(Input.Key(parts[0]), held);
+				foreach (var name in parts[0].Split('+')) Input.Press(Input.Key(name), held);
 				Engine.Run(held + Engine.Step * 2);
 				return "";
 			case "wait": Engine.Run(Number(arg)); return "";
@@ -58,6 +58,8 @@ public static class Host
 				Application.LoadLevel(arg);
 				Engine.Frame();
 				return "";
+			case "pause": Engine.Pause(true); return "";
+			case "resume": Engine.Pause(false); Engine.Frame(); return "";
 			case "quit": Engine.Quit(); return "";
 			default: return "unknown command: " + verb + "\n";
 		}

@@ -79,9 +79,7 @@ public class SettingsTests : GameTest
 		Assert.Equal(cash + 5000, Game.Instance.Cash);
 		Assert.Contains("offer wall opens", Printed("click OfferWall"));
 		SponsorPayPlugin.PendingCoins = 40;
-		Engine.Pause(true);
-		Engine.Pause(false);
-		Assert.Contains("You've received 40 Cash Money from Sponsorpay!", Do("look"));
+		Assert.Contains("You've received 40 Cash Money from Sponsorpay!", Do("pause", "resume", "look"));
 		BillingManager.Instance.SponsorpayReceived(10, "t1");
 		BillingManager.Instance.SponsorpayReceived(10, "t1");
 		Assert.Equal(cash + 5050, Game.Instance.Cash);
@@ -135,7 +133,7 @@ public class SettingsTests : GameTest
 		Returning();
 		bool Saved(string key) => File.ReadAllText(prefsFile).Contains(key + "\t");
 		PlayerPrefs.SetInt("Paused", 1);
-		Engine.Pause(true);
+		Do("pause");
 		Assert.True(Saved("Paused"));
 		PlayerPrefs.SetInt("Escaped", 1);
 		Do("key escape");

@@ -123,9 +123,9 @@ public class UmaTests : GameTest
 	[Fact]
 	public void KeysMoveTheAvatarAndTheCameraFollowsTheHead()
 	{
-		Do("load UMA", "wait 0.1", "key w 1", "key c");
+		Do("load UMA", "wait 0.1", "key w 1", "key leftshift+w 1", "key c");
 		var animator = Avatar.GetComponentInChildren<Animator>();
-		Assert.Equal(1.05f, animator.transform.position.z, 2);
+		Assert.Equal(3.15f, animator.transform.position.z, 2);
 		Assert.True(animator.GetBool("Crouch") && !animator.applyRootMotion && !Avatar.GetComponentInChildren<Locomotion>().enabled);
 		Assert.True(Near(Bone("Head").position + new Vector3(0, 0, -1), GameObject.Find("Avatar/PlayerCamera").transform.position));
 	}
