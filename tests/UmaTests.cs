@@ -144,8 +144,12 @@ public class UmaTests : GameTest
 	[Fact]
 	public void AutoLoaderShowsNearAvatarsAndHidesThoseThatGoAway()
 	{
-		Do("load UMA", "wait 1");
+		Do("load UMA");
 		var loader = Find<AutoLoaderController>();
+		var heard = new System.Collections.Generic.List<string>();
+		loader.onAvatarChanged += (avatar, message) => heard.Add(avatar.name + " " + message);
+		Do("wait 1");
+		Assert.Equal(new[] { "Near1 Showing", "Near1 Show" }, heard.Where(h => h.StartsWith("Near1")));
 		AutoLoaderAvatar near = GameObject.Find("Crowd/Near1").GetComponent<AutoLoaderAvatar>(), far = GameObject.Find("Crowd/Far").GetComponent<AutoLoaderAvatar>();
 		Assert.Equal(2, loader.visibleCount);
 		Assert.True(near.umaData.myRenderer.enabled && near.umaData.umaRoot.GetComponent<RootMotionHandler>());

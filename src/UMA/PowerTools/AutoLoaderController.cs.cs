@@ -46,11 +46,11 @@ namespace UMA.PowerTools
 		}
 		
 		public void RegisterAutoLoaderAvatar(AutoLoaderAvatar autoLoader){
-			// An avatar already in range goes straight to the build queue, yet listeners are told
-			// Hide here, not Showing.
+			// An avatar already in range goes straight to the build queue, and listeners are told
+			// Showing, as UpdateLists tells them for the same move.
 			if(IsInRange(autoLoader, spawnRange)){
 				showing.AddLast(autoLoader);
-				SendAvatarChanged(autoLoader, AutoLoaderNotification.Hide);
+				SendAvatarChanged(autoLoader, AutoLoaderNotification.Showing);
 			}else{
 				hidden.AddLast(autoLoader);
 			}
