@@ -16,6 +16,7 @@ public class UmaTests : GameTest
 	static Transform Bone(string name) => AvatarTools.GetBoneTransform(Avatar, name);
 	static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 	static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1e-3f;
+	static bool ReturnsSoon(System.Action act) => System.Threading.Tasks.Task.Run(act).Wait(5000);
 
 	/// <summary>A wizard panel: shows a tool in its OnGUI and keeps what the player picked.</summary>
 	class Panel : MonoBehaviour
@@ -176,6 +177,10 @@ public class UmaTests : GameTest
 		GameObject.Find("Crowd/Far").transform.position = Vector3.zero;
 		Do("wait 1");
 		Assert.Equal(3, Find<AutoLoaderController>().visibleCount);
+		generator.runSingleThreaded = true;
+		Assert.True(ReturnsSoon(Object.Instantiate(generator).Flush));
+		generator.enabled = false;
+		Assert.True(ReturnsSoon(generator.Flush));
 	}
 
 	[Fact]

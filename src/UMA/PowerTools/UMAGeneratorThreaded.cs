@@ -331,9 +331,9 @@ namespace UMA.PowerTools
 
 		public void Flush()
 		{
-			// Aborting the worker first keeps it away from the queue while it is cleared. Resume
-			// runs even if clearing throws.
-			abortHandler.Abort();
+			// Aborting the worker, if there is one, first keeps it away from the queue while it is
+			// cleared. Resume runs even if clearing throws.
+			if (running && workerThread != null) abortHandler.Abort();
 
 			try
 			{
@@ -348,7 +348,7 @@ namespace UMA.PowerTools
 			}
 			finally
 			{
-				abortHandler.Resume();
+				if (running && workerThread != null) abortHandler.Resume();
 			}
 		}
 
