@@ -16,6 +16,7 @@ public class UmaTests : GameTest
 	static Transform Bone(string name) => AvatarTools.GetBoneTransform(Avatar, name);
 	static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 	static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1e-3f;
+	static bool ReturnsSoon(System.Action act) => System.Threading.Tasks.Task.Run(act).Wait(5000);
 
 	/// <summary>A wizard panel: shows a tool in its OnGUI and keeps what the player picked.</summary>
 	class Panel : MonoBehaviour
@@ -144,8 +145,12 @@ public class UmaTests : GameTest
 	[Fact]
 	public void AutoLoaderShowsNearAvatarsAndHidesThoseThatGoAway()
 	{
-		Do("load UMA", "wait 1");
+		Do("load UMA");
 		var loader = Find<AutoLoaderController>();
+		var heard = new System.Collections.Generic.List<string>();
+		loader.onAvatarChanged += (avatar, message) => heard.Add(avatar.name + " " + message);
+		Do("wait 1");
+		Assert.Equal(new[] { "Near1 Showing", "Near1 Show" }, heard.Where(h => h.StartsWith("Near1")));
 		AutoLoaderAvatar near = GameObject.Find("Crowd/Near1").GetComponent<AutoLoaderAvatar>(), far = GameObject.Find("Crowd/Far").GetComponent<AutoLoaderAvatar>();
 		Assert.Equal(2, loader.visibleCount);
 		Assert.True(near.umaData.myRenderer.enabled && near.umaData.umaRoot.GetComponent<RootMotionHandler>());
@@ -172,6 +177,10 @@ public class UmaTests : GameTest
 		GameObject.Find("Crowd/Far").transform.position = Vector3.zero;
 		Do("wait 1");
 		Assert.Equal(3, Find<AutoLoaderController>().visibleCount);
+		generator.runSingleThreaded = true;
+		Assert.True(ReturnsSoon(Object.Instantiate(generator).Flush));
+		generator.enabled = false;
+		Assert.True(ReturnsSoon(generator.Flush));
 	}
 
 	[Fact]
