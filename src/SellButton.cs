@@ -28,8 +28,8 @@ public class SellButton : MonoBehaviour {
 			button.IsInteractive = true;
 			button.State = dfButton.ButtonState.Default;
 		} else {
-			// The sample path needs samples in stock and cash above 5.
-			if (Inventory.Instance.merchI.HasSamples && Game.Instance.Cash > 5) {
+			// The sample path needs samples in stock and the 10 cash a sample costs.
+			if (Inventory.Instance.merchI.HasSamples && Game.Instance.Cash >= 10) {
 				button.IsInteractive = true;
 				button.BackgroundSprite = "btn_freesmpl";
 				button.State = dfButton.ButtonState.Default;

@@ -109,11 +109,11 @@ public class ServingTests : GameTest
 	[Fact]
 	public void ShortStockGivesASampleOnlyWithCashAndTimeRunsOut()
 	{
-		Returning(("Weed", 1), ("Cash", 5), ("Merch_FreeSamples", 1));
+		Returning(("Weed", 1), ("Cash", 9), ("Merch_FreeSamples", 1));
 		var p = AtCounter();
 		var tap = "tap " + p.gameObject.name;
 		Assert.Contains("Sell: button Sell (btn_sell), disabled", Do(tap, "look"));
-		G.Cash = 295;
+		G.Cash = 291;
 		Assert.Contains("Sell: button Sell (btn_freesmpl)\n", Do(tap, "look"));
 		float left = p.ai.TimeRemaining;
 		Do("click Sell");
