@@ -227,9 +227,7 @@ public class Game : dalreno.Singleton<Game> {
 	
 	//Set
 	public void AddNotification(WeedScript n){
-		// The list may contain a plant more than once, so the badge counts notifications, not
-		// plants.
-		wList.Add(n);
+		if(!wList.Contains(n)) wList.Add(n);
 		weedNotify = wList.Count;	
 		dalreno.Singleton<Manager>.Instance.UI.sideNav.UpdateData();
 	}

@@ -45,7 +45,7 @@ public class GrowingTests : GameTest
 	public void OverwateringBringsMoldThatSpreadsAndLeavesNoYield()
 	{
 		PlayerPrefs.SetInt("Place2", 1);
-		PlayerPrefsX.SetIntArray("Place2_weed", new[] { 2, 100, 180, 60, 60, -1, 0, 0 });
+		PlayerPrefsX.SetIntArray("Place2_weed", new[] { 2, 30, 180, 60, 60, -1, 0, 0 });
 		WithPlant(new[] { 1, 6, 60, 50, 60, -1, 0, 1 });
 		Assert.Contains("Careful! Watering plants too often", Do("tap Place1", "click Water", "look"));
 		Assert.Contains("DialogTitle: Here Comes The Mold!", Do("tap Place1", "click Water", "look"));
@@ -55,6 +55,8 @@ public class GrowingTests : GameTest
 		Assert.Equal(2, seen.Split("Infection: sprite mold").Length - 1);
 		Do("click DialogNo", "tap Place1", "click Harvest", "wait 3");
 		Assert.Equal(50, Game.Instance.Weed);
+		// Place2, notified for its mold and then ripe, leaves no count once harvested.
+		Assert.Contains("NavWeed: button (nav_weed)", Do("wait 30", "tap Place2", "click Harvest", "wait 3", "look"));
 	}
 
 	[Fact]
