@@ -192,7 +192,7 @@ public static partial class Scenes
 		managers.AddComponent<TouchManager>();
 		managers.AddComponent<AutoSaveLoad>();
 		var spawn = Kit.Add<SpawnManager>("Customers");
-		spawn.baseCustomers = 2;
+		spawn.baseCustomers = 1;
 		spawn.customers = customers;
 		spawn.spawnSpots = new[] { spawnA, spawnB };
 		var moneyMaker = managers.AddComponent<MoneyMaker>();

@@ -89,6 +89,9 @@ public class PcTests : GameTest
 		Assert.Contains("TodayProfit: Today's Profit: $40\nTodayHarvested: Weed Harvested: 10g\nTodayServed: Customers Served: 2\nTodayRejected: Customers Rejected: 0\nTodayReputation: Reputation: +3", stats);
 		Assert.Contains("StatsPanel", Do("wait 9.5", "look"));
 		Assert.DoesNotContain("StatsPanel", Do("wait 1.5", "look"));
+		// Overall Satisfaction divides by XPLevel + 1: the customers that come at this level.
+		Do("wait 60");
+		Assert.All(UnityEngine.Object.FindObjectsOfType<Personality>(), p => Assert.InRange(p.id, 1, Game.Instance.XPLevel + 1));
 		PlayerPrefsX.SetIntArray("statsT", new[] { 40, 10, 2, 0, 3, DateTime.Now.DayOfYear % 365 + 1 });
 		Returning();
 		stats = Do("tap Stats", "look");
