@@ -21,8 +21,8 @@ public class MoneyMaker : MonoBehaviour {
 		CancelInvoke("UpdateCash");
 		int cash = Singleton<Game>.Instance.Cash;
 		hasSafe = Singleton<Inventory>.Instance.merchI.HasSafe;
-		// Adds one pile per full 1000 cash, up to 30, rechecking every 0.5s. With 2500 cash, three
-		// piles appear.
+		// Keeps one pile per started 1000 cash, up to 30, rechecking every 0.5s. With 2500 cash, three
+		// piles appear; with 0, none.
 		if(cash > (moneyList.Count * 1000) && moneyList.Count < 30)
 		{
 			Transform f;
@@ -36,7 +36,7 @@ public class MoneyMaker : MonoBehaviour {
 			moneyList.Add(g);
 			Invoke("UpdateCash", 0.5f);
 		}
-		else if(cash < (moneyList.Count-1) * 1000)
+		else if(cash <= (moneyList.Count-1) * 1000)
 		{
 			DestroyImmediate(moneyList[moneyList.Count-1]);
 			moneyList.RemoveAt(moneyList.Count-1);

@@ -66,7 +66,7 @@ public class PcTests : GameTest
 	[Fact]
 	public void MoneyPilesFollowCash()
 	{
-		Returning(("Cash", 2100));
+		Returning(("Cash", 2150));
 		Do("wait 6");
 		var table = GameObject.Find("Table").transform;
 		Assert.Equal(3, table.childCount);
