@@ -404,10 +404,10 @@ public class WeedScript : MonoBehaviour {
 		}else{
 		
 			// Time and water bonuses apply only on first use, because Init reattaches saved
-			// supplies with firstTime false.
+			// supplies with firstTime false; the id is kept either way.
+			supplyID = supply.id;
 			if(firstTime){
 			
-				supplyID = supply.id;
 				timeRemaining -= (supply.improveTime*60);
 				timeTotal -= (supply.improveTime*60);
 			

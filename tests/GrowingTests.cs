@@ -39,6 +39,12 @@ public class GrowingTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("Mission_GrowNorthernLights"));
 		Assert.True(Game.Instance.XP > 0);
 		Assert.DoesNotContain("Status Place1", Do("look"));
+		// A saved supply stays on the pot through the saves of two starts.
+		WithPlant(new[] { 1, 100, 180, 60, 120, 2, 0, 0 });
+		Do("wait 16", "quit");
+		PlayerPrefs.Reload();
+		Returning();
+		Assert.True(GameObject.Find("Grow Kit(Clone)"));
 	}
 
 	[Fact]
