@@ -137,10 +137,11 @@ public class CAI : MonoBehaviour {
 		}
 		else if (Singleton<Game>.Instance.Weed > minWeed)
 		{
-			// Everything above minWeed is taken, and whole jars of supply 11 are removed with it.
+			// Everything above minWeed is taken, and whole jars of supply 11 are removed with it, no
+			// more than are owned.
 			int weedAmount = (Singleton<Game>.Instance.Weed - minWeed);
 			int jarCap = (int)Singleton<Inventory>.Instance.supplyI.GetSupply(11).improveCapacity;
-			int jarAmount = Mathf.CeilToInt((weedAmount) / (Singleton<Inventory>.Instance.supplyI.GetSupply(11).improveCapacity));
+			int jarAmount = Mathf.Min(Mathf.CeilToInt((weedAmount) / (Singleton<Inventory>.Instance.supplyI.GetSupply(11).improveCapacity)), Singleton<Inventory>.Instance.supplyI.GetSupply(11).Quantity);
 			Singleton<Inventory>.Instance.supplyI.GetSupply(11).Quantity = -jarAmount;
 			Singleton<Game>.Instance.Weed = -weedAmount;
 			Singleton<Game>.Instance.UpdateCapacity(true);

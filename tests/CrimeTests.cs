@@ -73,8 +73,8 @@ public class CrimeTests : GameTest
 		Assert.Contains("That safe just paid for itself!", seen);
 		Assert.InRange(Game.Instance.Cash, 501, 800);
 
-		Returning(("Level", 4), ("Cash", 300), ("Supply_WeedJar", 2), ("Weed", 120));
-		Assert.Contains("Stock: 120/200", Do("look"));
+		Returning(("Level", 4), ("Cash", 300), ("Supply_WeedJar", 1), ("Weed", 150));
+		Assert.Contains("Stock: 150/150", Do("look"));
 		Comes(false);
 		seen = Do("wait 12", "look");
 		Assert.Contains("the perp just took all your weed jars!", seen);
