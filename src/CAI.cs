@@ -67,12 +67,11 @@ public class CAI : MonoBehaviour {
 			steal = false;
 		}
 
-		// score holds stock not yet taken; totalScore holds the whole amount for the closing
-		// message.
+		// score holds stock not yet taken; totalScore counts the grams taken from the stock, for the
+		// closing message.
 		if (steal)
 		{
 			score = score + (stealWeed * Time.deltaTime);
-			totalScore = totalScore + (stealWeed * Time.deltaTime);
 		}
 	}
 
@@ -177,8 +176,10 @@ public class CAI : MonoBehaviour {
 			yield return new WaitForSeconds(1f);
 			if (score > 1f)
 			{
+				totalScore = totalScore + Singleton<Game>.Instance.Weed;
 				Singleton<Game>.Instance.Weed = -(int) score;
-				score = 0;
+				totalScore = totalScore - Singleton<Game>.Instance.Weed;
+				score = score - (int) score;
 			}
 		}
 

@@ -18,7 +18,7 @@ public class CrimeTests : GameTest
 	[Fact]
 	public void ShoplifterStealsUntilThePlayerComesCloseAndTheCameraWarns()
 	{
-		Returning(("Level", 3), ("Merch_SecurityCamera", 1));
+		Returning(("Level", 3), ("Merch_SecurityCamera", 1), ("Weed", 5));
 		float start = Time.time;
 		var thief = Comes(true);
 		Assert.True(Time.time - start > 115);
@@ -32,7 +32,7 @@ public class CrimeTests : GameTest
 		seen = Do("click NavRegister", "wait 6", "look");
 		weed = Game.Instance.Weed;
 		Assert.Contains("DialogTitle: Shoplifters In Da House!", seen);
-		Assert.InRange(int.Parse(Regex.Match(seen, @"with (\d+)g of weed").Groups[1].Value), 49 - weed, 51 - weed);
+		Assert.Equal(5 - weed, int.Parse(Regex.Match(seen, @"with (\d+)g of weed").Groups[1].Value));
 		Assert.DoesNotContain("ThiefAlert", seen);
 		Assert.Equal(1, PlayerPrefs.GetInt("FirstSL"));
 		Do("click DialogYes", "wait 15");
