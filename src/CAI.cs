@@ -67,12 +67,11 @@ public class CAI : MonoBehaviour {
 			steal = false;
 		}
 
-		// score holds stock not yet taken; totalScore holds the whole amount for the closing
-		// message.
+		// score holds stock not yet taken; totalScore counts the grams taken from the stock, for the
+		// closing message.
 		if (steal)
 		{
 			score = score + (stealWeed * Time.deltaTime);
-			totalScore = totalScore + (stealWeed * Time.deltaTime);
 		}
 	}
 
@@ -137,10 +136,11 @@ public class CAI : MonoBehaviour {
 		}
 		else if (Singleton<Game>.Instance.Weed > minWeed)
 		{
-			// Everything above minWeed is taken, and whole jars of supply 11 are removed with it.
+			// Everything above minWeed is taken, and whole jars of supply 11 are removed with it, no
+			// more than are owned.
 			int weedAmount = (Singleton<Game>.Instance.Weed - minWeed);
 			int jarCap = (int)Singleton<Inventory>.Instance.supplyI.GetSupply(11).improveCapacity;
-			int jarAmount = Mathf.CeilToInt((weedAmount) / (Singleton<Inventory>.Instance.supplyI.GetSupply(11).improveCapacity));
+			int jarAmount = Mathf.Min(Mathf.CeilToInt((weedAmount) / (Singleton<Inventory>.Instance.supplyI.GetSupply(11).improveCapacity)), Singleton<Inventory>.Instance.supplyI.GetSupply(11).Quantity);
 			Singleton<Inventory>.Instance.supplyI.GetSupply(11).Quantity = -jarAmount;
 			Singleton<Game>.Instance.Weed = -weedAmount;
 			Singleton<Game>.Instance.UpdateCapacity(true);
@@ -176,8 +176,10 @@ public class CAI : MonoBehaviour {
 			yield return new WaitForSeconds(1f);
 			if (score > 1f)
 			{
+				totalScore = totalScore + Singleton<Game>.Instance.Weed;
 				Singleton<Game>.Instance.Weed = -(int) score;
-				score = 0;
+				totalScore = totalScore - Singleton<Game>.Instance.Weed;
+				score = score - (int) score;
 			}
 		}
 

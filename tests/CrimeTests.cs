@@ -18,7 +18,7 @@ public class CrimeTests : GameTest
 	[Fact]
 	public void ShoplifterStealsUntilThePlayerComesCloseAndTheCameraWarns()
 	{
-		Returning(("Level", 3), ("Merch_SecurityCamera", 1));
+		Returning(("Level", 3), ("Merch_SecurityCamera", 1), ("Weed", 5));
 		float start = Time.time;
 		var thief = Comes(true);
 		Assert.True(Time.time - start > 115);
@@ -32,7 +32,7 @@ public class CrimeTests : GameTest
 		seen = Do("click NavRegister", "wait 6", "look");
 		weed = Game.Instance.Weed;
 		Assert.Contains("DialogTitle: Shoplifters In Da House!", seen);
-		Assert.InRange(int.Parse(Regex.Match(seen, @"with (\d+)g of weed").Groups[1].Value), 49 - weed, 51 - weed);
+		Assert.Equal(5 - weed, int.Parse(Regex.Match(seen, @"with (\d+)g of weed").Groups[1].Value));
 		Assert.DoesNotContain("ThiefAlert", seen);
 		Assert.Equal(1, PlayerPrefs.GetInt("FirstSL"));
 		Do("click DialogYes", "wait 15");
@@ -73,8 +73,8 @@ public class CrimeTests : GameTest
 		Assert.Contains("That safe just paid for itself!", seen);
 		Assert.InRange(Game.Instance.Cash, 501, 800);
 
-		Returning(("Level", 4), ("Cash", 300), ("Supply_WeedJar", 2), ("Weed", 120));
-		Assert.Contains("Stock: 120/200", Do("look"));
+		Returning(("Level", 4), ("Cash", 300), ("Supply_WeedJar", 1), ("Weed", 150));
+		Assert.Contains("Stock: 150/150", Do("look"));
 		Comes(false);
 		seen = Do("wait 12", "look");
 		Assert.Contains("the perp just took all your weed jars!", seen);
