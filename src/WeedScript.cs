@@ -306,6 +306,8 @@ public class WeedScript : MonoBehaviour {
 		if(mold >= moldMax){ weedStatus.Infected(0); }else weedStatus.Infected(-1);
 		
 		dalreno.Singleton<Manager>.Instance.UI.eventUI.EnableMites(this, false);
+		
+		SaveProgress();
 			
 	}
 	
@@ -448,12 +450,15 @@ public class WeedScript : MonoBehaviour {
 		while(timeRemaining > 0 && grow){
 			
 			//Add Notification
-			if(waterRemaining < 0){ if(notify){ 
+			if(waterRemaining <= 0){ if(notify){ 
 				dalreno.Singleton<Game>.Instance.AddNotification(this);
 				notify = false;
 			}
 				
-			}else{
+			}
+			
+			// At exactly no water the plant is flagged above and still shows its growth here.
+			if(waterRemaining >= 0){
 				
 				if(timeRemaining < 0) timeRemaining = 0;
 				

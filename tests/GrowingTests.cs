@@ -22,7 +22,9 @@ public class GrowingTests : GameTest
 		Assert.Contains("ItemName: Clay Pot", Do("click NavWeed", "wait 2", "tap Place1", "look"));
 		Assert.Contains("RemovePot: button Remove Pot", Do("click Clay Pot", "tap Place1", "look"));
 		Assert.Contains("ItemName: Northern Lights", Do("click Plant", "look"));
-		Do("click Northern Lights", "quit");
+		// A fresh plant has no water yet: the weed badge counts it.
+		Assert.Contains("NavWeed: button 1 (nav_weed)", Do("click Northern Lights", "wait 2", "look"));
+		Do("quit");
 		PlayerPrefs.Reload();
 		Returning();
 		// The pot and its plant are back; without water it does not grow.
@@ -45,6 +47,12 @@ public class GrowingTests : GameTest
 		PlayerPrefs.Reload();
 		Returning();
 		Assert.True(GameObject.Find("Grow Kit(Clone)"));
+		// Mite spray clears a ripe plant's mites, and they stay gone on the next start.
+		WithPlant(new[] { 1, 0, 60, 30, 60, -1, 1, 0 }, ("Supply_MiteSpray", 1), ("FirstMite", 3));
+		Do("tap Place1", "click AddSupply", "click Mite Spray", "wait 3", "quit");
+		PlayerPrefs.Reload();
+		Returning();
+		Assert.DoesNotContain("Infection: sprite mites", Do("click NavWeed", "wait 2", "look"));
 	}
 
 	[Fact]
