@@ -31,7 +31,7 @@ public class Preview : MonoBehaviour {
 
 	/// <summary>
 	/// Re-runs the last InitInfo so level and quantity reflect changes made while the panel was
-	/// hidden; seed wins if several were ever set.
+	/// hidden; each InitInfo forgets the item of the other kinds.
 	/// </summary>
 	private void OnEnable () {
 		if(seed) {
@@ -45,8 +45,11 @@ public class Preview : MonoBehaviour {
 
 	public void InitInfo (Seed s) {
 		seed = s;
+		supply = null;
+		merch = null;
 		infoPanel.enabled = true;
 		buyButton.enabled = true;
+		buyButton.gameObject.SetActive(true);
 		title.Text = s.wName;
 		desc.Text = s.wDesc;
 		cash.Text = s.wPrice.ToString();
@@ -81,8 +84,11 @@ public class Preview : MonoBehaviour {
 
 	public void InitInfo (Supply s) {
 		supply = s;
+		seed = null;
+		merch = null;
 		infoPanel.enabled = true;
 		buyButton.enabled = true;
+		buyButton.gameObject.SetActive(true);
 		title.Text = s.sName;
 		desc.Text = s.sDesc;
 		cash.Text = s.sPrice.ToString();
@@ -112,8 +118,11 @@ public class Preview : MonoBehaviour {
 
 	public void InitInfo (Merch s) {
 		merch = s;
+		seed = null;
+		supply = null;
 		infoPanel.enabled = true;
 		buyButton.enabled = true;
+		circle.SetActive(false);
 		title.Text = s.mName;
 		desc.Text = s.mDesc;
 		cash.Text = s.mPrice.ToString();
