@@ -36,8 +36,9 @@ public class SeedList : MonoBehaviour
     public void AddSeed(Seed seed)
     {
         seed.AddToInventory();
-        // Added once per purchase, so a seed bought twice appears twice in the list.
-        seedInventory.Add(seed);
+        // Listed once, however many are owned.
+        if (!seedInventory.Contains(seed))
+            seedInventory.Add(seed);
     }
 
     public void RemoveSeed(Seed seed)

@@ -34,7 +34,8 @@ public class SupplyList : MonoBehaviour
     public void AddSupply(Supply supply)
     {
         supply.AddToInventory();
-        supplyInventory.Add(supply);
+        if (!supplyInventory.Contains(supply))
+            supplyInventory.Add(supply);
     }
 
     public void RemoveSupply(Supply supply)
