@@ -294,7 +294,6 @@ public class AI : MonoBehaviour {
 			// negative value to subtract.
 			if( amount <= Singleton<Game>.Instance.Weed)
 			{
-				Singleton<Game>.Instance.Weed = -amount;
 				JointBuddy jb = FindObjectOfType<JointBuddy>();
 				if(jb)
 				{
@@ -306,6 +305,7 @@ public class AI : MonoBehaviour {
 					CancelInvoke("JointBuddySale");
 					return;
 				}
+				Singleton<Game>.Instance.Weed = -amount;
 				if (person.Steal)
 				{
 					person.Stolen();
