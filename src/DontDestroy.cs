@@ -15,8 +15,8 @@ public class DontDestroy : MonoBehaviour {
 		}
 		else
 		{
-            // Removes only this component, not its GameObject.
-            Destroy(this);
+            // A second copy goes with its GameObject.
+            Destroy(gameObject);
 		}
 	}
 }
