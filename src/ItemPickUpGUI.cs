@@ -27,6 +27,7 @@ public class ItemPickUpGUI : MonoBehaviour
 	{
 		if(manager != null)
 		{
+			manager.OnItemPickUp -= showMessage;
 			manager.OnItemPickUp += showMessage;
 		}
 	}
@@ -55,8 +56,8 @@ public class ItemPickUpGUI : MonoBehaviour
 			
 			if(manager != null)
 			{
-				// Subscribes showMessage to the manager found above, since OnEnable ran before
-				// that lookup.
+				// Subscribes showMessage to the manager found above, since OnEnable may have run
+				// before that lookup; OnEnable subscribes it once.
 				OnEnable(); // To refresh
 			}
 		}
