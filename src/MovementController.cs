@@ -16,7 +16,7 @@ public class MovementController : MonoBehaviour {
 		anim = GetComponent<Animator>();
 		nav.updateRotation = true;
 		// The agent plans the path only, and position comes from the rigidbody velocity in
-		// OnAnimatorMove.
+		// OnAnimatorMove, which hands it back to the agent.
 		nav.updatePosition = false;
 		// deadZone is set in degrees and compared in radians against FindAngle.
 		deadZone = deadZone * Mathf.Deg2Rad;
@@ -84,6 +84,7 @@ public class MovementController : MonoBehaviour {
 	void OnAnimatorMove()
 	{
 		Vector3 position = transform.position;
+		nav.nextPosition = position;
 		rigidbody.velocity = transform.forward * anim.GetFloat("WalkSpeed") * speedUp;
 	}
 }

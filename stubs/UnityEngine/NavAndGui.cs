@@ -16,6 +16,8 @@ namespace UnityEngine
 		public bool hasPath { get; private set; }
 		public Vector3 velocity { get; private set; }
 		public Vector3 desiredVelocity => velocity;
+		/// <summary>The agent's simulated position, which here is its transform's.</summary>
+		public Vector3 nextPosition { set => transform.position = value; }
 		public Vector3 destination
 		{
 			get => hasPath ? target : transform.position;
