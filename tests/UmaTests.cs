@@ -140,6 +140,10 @@ public class UmaTests : GameTest
 		Do("wait 0.1");
 		Assert.Equal("Idle", debug.currentMecanimState);
 		Assert.Equal(new[] { "Idle", "Run" }, debug.clipname);
+		debug.animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "Empty" };
+		Do("wait 0.1");
+		Assert.Equal("Idle", debug.currentMecanimState);
+		Assert.Empty(debug.clipname);
 	}
 
 	[Fact]

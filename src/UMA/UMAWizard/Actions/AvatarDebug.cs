@@ -39,13 +39,15 @@ namespace UMA.UMAWizard.Actions
 				ao.runtimeAnimatorController = animatorController;
 				
 				info = animator.GetCurrentAnimationClipState(0);
-				// Requires a clip playing on layer 0; with none, info[0] is out of range.
-				clip = info[0].clip;
-				
-				currentMecanimState = clip.name;
+				// With no clip playing on layer 0, the clip and state name stay as they were.
+				if(info.Length > 0)
+				{
+					clip = info[0].clip;
+					currentMecanimState = clip.name;
+				}
 				layers = ao.clips.Length;
 
-				AnimationClipPair acp = ao.clips[0];
+				AnimationClipPair acp = ao.clips.Length > 0 ? ao.clips[0] : null;
 				clipname = new string[ao.clips.Length];
 				for(int i = 0;i < clipname.Length; ++i)
 				{
