@@ -53,6 +53,7 @@ namespace UMA.UMAWizard.Actions
 				{
 					clipname[i] = ao.clips[i].originalClip.name;
 				}
+				Destroy(ao);
 			}
 		}
 		
