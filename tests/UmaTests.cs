@@ -185,6 +185,13 @@ public class UmaTests : GameTest
 		Assert.True(ReturnsSoon(Object.Instantiate(generator).Flush));
 		generator.enabled = false;
 		Assert.True(ReturnsSoon(generator.Flush));
+		generator.runSingleThreaded = false;
+		generator.enabled = true;
+		GameObject.Find("Crowd/Far").transform.position = new Vector3(0, 0, -40);
+		Do("wait 1");
+		GameObject.Find("Crowd/Far").transform.position = Vector3.zero;
+		Do("wait 1");
+		Assert.Equal(3, Find<AutoLoaderController>().visibleCount);
 	}
 
 	[Fact]

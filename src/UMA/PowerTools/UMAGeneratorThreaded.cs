@@ -12,7 +12,7 @@ namespace UMA.PowerTools
 	public class UMAGeneratorThreaded : UMAGeneratorBase
 	{
 		/// <summary>
-		/// Background thread which starts with Awake and stops with OnDisable or OnDestroy (standby if there are no UMAs in the queue)
+		/// Background thread which starts with Awake, again with OnEnable after OnDisable, and stops with OnDisable or OnDestroy (standby if there are no UMAs in the queue)
 		/// </summary>
 		[NonSerialized]
 		private System.Threading.Thread workerThread;
@@ -180,6 +180,21 @@ namespace UMA.PowerTools
 					completedJobs.WaitOne(0); // clear the completed signal 	
 				}
 				textureMerge = null;
+			}
+		}
+
+		public void OnEnable()
+		{
+			// Starts the worker again as Awake does, once OnDisable has stopped it.
+			if (!running)
+			{
+				running = true;
+				if (!runSingleThreaded)
+				{
+					workerThread = new System.Threading.Thread(WorkerThreadFunction);
+					workerThread.Start();
+					completedJobs.WaitOne();
+				}
 			}
 		}
 
