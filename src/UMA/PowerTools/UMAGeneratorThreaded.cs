@@ -462,6 +462,11 @@ namespace UMA.PowerTools
 							UMAData umaData = dirtyUMAs.First.Value;
 							Ready(umaData);
 							dirtyUMAs.RemoveFirst();
+							// The worker's finished jobs are done with once their avatar is ready.
+							lock (finishedQueue)
+							{
+								finishedQueue.Clear();
+							}
 							reprocess = dirtyUMAs.Count == 0;
 							// Stop followed by Start keeps the elapsed ticks, so the next UMA is
 							// still measured against this frame's budget.
