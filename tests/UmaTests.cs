@@ -166,6 +166,16 @@ public class UmaTests : GameTest
 		Do("wait 1");
 		Assert.True(near.umaData.umaRoot == null && far.umaData.myRenderer.enabled);
 		Assert.Equal(2, loader.visibleCount);
+		var generator = Find<UMAGeneratorThreaded>();
+		generator.enabled = false;
+		heard.Clear();
+		near.transform.position = new Vector3(3, 0, -5);
+		Do("wait 1");
+		loader.UnRegisterAutoLoaderAvatar(near);
+		generator.enabled = true;
+		Do("wait 0.1");
+		Assert.True(near == null);
+		Assert.Equal(new[] { "Near1 Showing" }, heard);
 	}
 
 	[Fact]

@@ -156,7 +156,10 @@ namespace UMA.PowerTools
 				Destroy(obj.gameObject);
 			}
 			AutoLoaderAvatar avatar = obj.GetComponent<AutoLoaderAvatar>();
-			SendAvatarChanged(avatar, AutoLoaderNotification.Show);
+			// Show is told only for an avatar that went to the visible list.
+			if(visible.Contains(avatar)){
+				SendAvatarChanged(avatar, AutoLoaderNotification.Show);
+			}
 			// Each finished build frees a slot, so the next showing avatars are sent at once
 			// without waiting for Update.
 			SendToGenerator();
