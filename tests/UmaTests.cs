@@ -171,6 +171,7 @@ public class UmaTests : GameTest
 		heard.Clear();
 		near.transform.position = new Vector3(3, 0, -5);
 		Do("wait 1");
+		Assert.True(near.umaData.firstBake && !near.umaData._hasUpdatedBefore && !near.umaData.animator);
 		loader.UnRegisterAutoLoaderAvatar(near);
 		generator.enabled = true;
 		Do("wait 0.1");

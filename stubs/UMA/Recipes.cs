@@ -62,7 +62,7 @@ namespace UMA
 			if (!cancelled) OnCharacterUpdated?.Invoke(this);
 		}
 
-		/// <summary>The generator's mesh step: the race prefab (skeleton, animator, body) as the root,
+		/// <summary>The generator's mesh step: the race prefab (skeleton, animator, body) as the root and its animator,
 		/// unless the avatar has one, and its renderer, which the generator shows when all is done.</summary>
 		internal void Build()
 		{
@@ -70,8 +70,8 @@ namespace UMA
 			{
 				umaRoot = (GameObject)Instantiate(umaRecipe.raceData.racePrefab, transform);
 				Destroy(umaRoot.GetComponent<UMAData>());
-				animator = umaRoot.GetComponent<Animator>();
 			}
+			if (!animator) animator = umaRoot.GetComponent<Animator>();
 			if (animator && animationController) animator.runtimeAnimatorController = animationController;
 			myRenderer = umaRoot.GetComponent<SkinnedMeshRenderer>() ?? umaRoot.AddComponent<SkinnedMeshRenderer>();
 			myRenderer.enabled = false;

@@ -173,9 +173,9 @@ namespace UMA.UMAWizard
 			data.umaRoot.transform.rotation = target.transform.rotation;
 
 			// Make sure it will cause an update
-			umaData.firstBake = true;
-			umaData._hasUpdatedBefore = false;
-			umaData.animator = null;
+			data.firstBake = true;
+			data._hasUpdatedBefore = false;
+			data.animator = null;
 
 			// Destroy original
 			Object.Destroy (umaData);
