@@ -71,6 +71,10 @@ public class UmaTests : GameTest
 		Assert.Contains("Pick knife?", Do("key w 2", "look"));
 		Do("key e", "wait 0.1");
 		Assert.Single(Avatar.GetComponent<InventoryManager>().entries);
+		Avatar.GetComponent<InventoryManager>().allowRepeatedItems = true;
+		Avatar.GetComponent<ItemManager>().PickItem(Find<SpawnItems>().spawnedItems[1]);
+		Do("wait 0.1");
+		Assert.Single(Avatar.GetComponents<AddItem>());
 	}
 
 	[Fact]

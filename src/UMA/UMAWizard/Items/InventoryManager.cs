@@ -261,7 +261,10 @@ namespace UMA.UMAWizard.Items
 
                 if (slot != null) {
                     // Each assignment adds another AddItem component to this GameObject; the
-                    // previous one is not removed.
+                    // previous one is removed.
+                    if (slot.addItem != null) {
+                        Destroy(slot.addItem);
+                    }
                     slot.addItem = CreateAddItem(entries[idx].gameObject,itemManager.FindItemType(slot.typeName));
                 }
             }
