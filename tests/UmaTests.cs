@@ -133,6 +133,10 @@ public class UmaTests : GameTest
 		Assert.Equal(3.15f, animator.transform.position.z, 2);
 		Assert.True(animator.GetBool("Crouch") && !animator.applyRootMotion && !Avatar.GetComponentInChildren<Locomotion>().enabled);
 		Assert.True(Near(Bone("Head").position + new Vector3(0, 0, -1), GameObject.Find("Avatar/PlayerCamera").transform.position));
+		var camera = Avatar.GetComponent<ThirdPersonCamera1>();
+		camera.yMinLimit = camera.yMaxLimit = 30;
+		Do("wait 0.1");
+		Assert.True(Near(Bone("Head").position + Quaternion.Euler(30, 0, 0) * new Vector3(0, 0, -1), camera.thirdPersonCamera.transform.position));
 	}
 
 	[Fact]

@@ -104,11 +104,10 @@ namespace UMA.UMAWizard.Actions
 					rotation = Quaternion.Euler(cameraY, cameraX, 0);
 				}
 
-				// The target height is rotated with the pitch, but the target's x and z are added
+				// The offset is rotated with the pitch and yaw, and the target's position is added
 				// unrotated. At zero pitch and yaw the camera sits at (x, y + heightAdjust, z -
 				// distance) of the target.
-				Vector3 position = rotation * new Vector3(0.0f, target.position.y + heightAdjust, -distance) +
-                                   new Vector3(target.position.x, 0, target.position.z);
+				Vector3 position = rotation * new Vector3(0.0f, heightAdjust, -distance) + target.position;
 
                 thirdPersonCamera.transform.localRotation = rotation;
                 thirdPersonCamera.transform.localPosition = position;
