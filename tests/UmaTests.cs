@@ -135,6 +135,7 @@ public class UmaTests : GameTest
 		Assert.True(Near(Bone("Head").position + new Vector3(0, 0, -1), GameObject.Find("Avatar/PlayerCamera").transform.position));
 		var camera = Avatar.GetComponent<ThirdPersonCamera1>();
 		camera.yMinLimit = camera.yMaxLimit = 30;
+		Avatar.transform.position = new Vector3(2, 0, 0);
 		Do("wait 0.1");
 		Assert.True(Near(Bone("Head").position + Quaternion.Euler(30, 0, 0) * new Vector3(0, 0, -1), camera.thirdPersonCamera.transform.position));
 	}

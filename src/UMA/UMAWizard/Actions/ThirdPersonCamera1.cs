@@ -109,8 +109,8 @@ namespace UMA.UMAWizard.Actions
 				// distance) of the target.
 				Vector3 position = rotation * new Vector3(0.0f, heightAdjust, -distance) + target.position;
 
-                thirdPersonCamera.transform.localRotation = rotation;
-                thirdPersonCamera.transform.localPosition = position;
+                thirdPersonCamera.transform.rotation = rotation;
+                thirdPersonCamera.transform.position = position;
             }
         }
 
