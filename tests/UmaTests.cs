@@ -123,6 +123,9 @@ public class UmaTests : GameTest
 		Do("wait 0.1");
 		Assert.Equal(0.4f, breast.GetComponent<JiggleBone>().sideStretch);
 		Assert.Equal(0.4f, Bone("LeftInnerBreast").GetComponent<JiggleBone>().sideStretch);
+		var copy = Object.Instantiate(Avatar);
+		Do("wait 0.1");
+		Assert.Single(AvatarTools.GetBoneTransform(copy, "RightInnerBreast").GetComponents<JiggleBone>());
 	}
 
 	[Fact]

@@ -4,7 +4,7 @@ namespace UMA.UMAWizard.Actions
 {
 	/// <summary>
 	/// On its first Update, finds RightInnerBreast and LeftInnerBreast below this object and adds a
-	/// JiggleBone to each, copying the settings shown here.
+	/// JiggleBone to each that has none, copying the settings shown here.
 	/// </summary>
 	[ExecuteInEditMode]
 	public class MovingBreasts : MonoBehaviour
@@ -89,8 +89,12 @@ namespace UMA.UMAWizard.Actions
 			// Both bones are required; with one missing, neither gets a JiggleBone.
 			if(rightBreast != null & leftBreast != null)
 			{		
-				// attach an action handler to each bone
-				rBreast = rightBreast.gameObject.AddComponent<JiggleBone>();
+				// attach an action handler to each bone, unless it has one already
+				rBreast = rightBreast.gameObject.GetComponent<JiggleBone>();
+				if(rBreast == null)
+				{
+					rBreast = rightBreast.gameObject.AddComponent<JiggleBone>();
+				}
 				// let the user choose the parameters of the scripts.
 				rBreast.bDamping = bDamping;
 				rBreast.bMass = bMass;
@@ -101,7 +105,11 @@ namespace UMA.UMAWizard.Actions
 				rBreast.frontStretch = frontStretch;
 		
 				// bStiffness is not copied, so each JiggleBone keeps its own default.
-				lBreast = leftBreast.gameObject.AddComponent<JiggleBone>();
+				lBreast = leftBreast.gameObject.GetComponent<JiggleBone>();
+				if(lBreast == null)
+				{
+					lBreast = leftBreast.gameObject.AddComponent<JiggleBone>();
+				}
 				lBreast.bDamping = bDamping;
 				lBreast.bMass = bMass;
 				lBreast.targetDistance = targetDistance;
