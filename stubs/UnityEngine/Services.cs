@@ -66,6 +66,7 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform =>
 			Enum.TryParse(Environment.GetEnvironmentVariable("PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.Android;
+		public static bool isPlaying => true;
 		public static void LoadLevel(string name) => Engine.RequestLevel(name);
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
 	}

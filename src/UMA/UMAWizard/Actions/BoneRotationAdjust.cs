@@ -13,11 +13,15 @@ namespace UMA.UMAWizard.Actions
 		}
 		
 		/// <summary>
-		/// Adds adjust on top of whatever rotation the bone has when LateUpdate runs.
+		/// Adds adjust on top of whatever rotation the bone has when LateUpdate runs, in play mode
+		/// only: out of it no animation sets the pose anew, so the turns would pile up.
 		/// </summary>
 		void LateUpdate()
 		{
-			transform.Rotate(adjust.eulerAngles);
+			if(Application.isPlaying)
+			{
+				transform.Rotate(adjust.eulerAngles);
+			}
 		}
 	}
 }
