@@ -260,6 +260,9 @@ public class UmaTests : GameTest
 		Assert.True(Near(new Vector3(10, 0, 10), GameObject.Find("Basic Scene/Floor").GetComponent<MeshFilter>().sharedMesh.vertices[2]));
 		SceneTools.DrawGUIRectangle(new Rect(0, 0, 10, 10), Color.green);
 		Assert.Equal(Color.green, GUI.skin.box.normal.background.GetPixel(0, 0));
+		var box = GUI.skin.box.normal.background;
+		SceneTools.DrawGUIRectangle(new Rect(0, 0, 10, 10), Color.red);
+		Assert.Same(box, GUI.skin.box.normal.background);
 		var data = Avatar.GetComponent<UMAData>();
 		EnvironmentTools.SwapOverlay(data.umaRecipe.slotDataList[0].GetOverlayList(), 0, 1);
 		Assert.Equal("EyeOverlayAdjust", data.umaRecipe.slotDataList[0].GetOverlayList()[0].overlayName);

@@ -87,11 +87,16 @@ namespace UMA.UMAWizard
 			return m;
 		}
 		
+		static Texture2D tex;
+
 		public static void DrawGUIRectangle(Rect position,Color color)
 		{
-			// A new texture is created on every call and assigned to the shared box skin, so later
-			// boxes draw with this colour.
-			Texture2D tex = new Texture2D(1,1);
+			// One texture, made on the first call, is coloured on every call and assigned to the
+			// shared box skin, so later boxes draw with this colour.
+			if(tex == null)
+			{
+				tex = new Texture2D(1,1);
+			}
 			tex.SetPixel(0,0,color);
 			tex.Apply();
 			GUI.skin.box.normal.background = tex;
