@@ -368,9 +368,14 @@ namespace UMA.UMAWizard.Items
                 {
                     if (entries[i].name == name)
                     {
-                        // Removing shifts later indices down, so a stored itemhash may then point
-                        // at another entry.
+                        // Removing shifts later indices down, so a stored itemhash follows its
+                        // entry down, or points at none when its entry is removed.
                         entries.RemoveAt(i);
+                        if (i < itemhash) {
+                            itemhash--;
+                        } else if (i == itemhash) {
+                            itemhash = -1;
+                        }
                         break;
                     }
                 }
