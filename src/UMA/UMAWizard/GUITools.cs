@@ -92,15 +92,15 @@ namespace UMA.UMAWizard
 			
 			GUILayout.Label (label);
 			GUILayout.BeginHorizontal();
-			// Changes the shared skin's button text colour and leaves it black afterwards,
-			// affecting later buttons.
+			// Changes the shared skin's button text colour and restores it afterwards.
+			Color textColor = GUI.skin.button.normal.textColor;
 			GUI.skin.button.normal.textColor =Color.red;
 			bArr[0] = GUILayout.Toggle(bArr[0], "X", "Button",GUILayout.Width(24));
 			GUI.skin.button.normal.textColor =Color.green;
 			bArr[1] = GUILayout.Toggle(bArr[1], "Y", "Button",GUILayout.Width(24));
 			GUI.skin.button.normal.textColor =Color.blue;
 			bArr[2] = GUILayout.Toggle(bArr[2], "Z", "Button",GUILayout.Width(24));
-			GUI.skin.button.normal.textColor =Color.black;
+			GUI.skin.button.normal.textColor =textColor;
 			
 			adjust = GUILayout.HorizontalSlider(adjust,min,max);
 			if (GUILayout.Button("0",GUILayout.Width(24)))
