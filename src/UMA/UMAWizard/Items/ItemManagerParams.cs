@@ -30,8 +30,8 @@ namespace UMA.UMAWizard.Items
 				"hash","bone","px","py","pz","rx","ry","rz",
 				"hash","bone","px","py","pz","rx","ry","rz",
 				"hash","bone","px","py","pz","rx","ry","rz",
-				"itemTypeName","animParamAway","animParamUse1","animParamUse2","animParamPickUp", "states","name","bone","px","py","pz","rx","ry","rz",
-				"name","bone","px","py","pz","rx","ry","rz","hash","bone","px","py","pz","rx","ry","rz",
+				"itemTypeName","animParamAway","animParamUse1","animParamUse2","animParamPickUp", "states","hash","bone","px","py","pz","rx","ry","rz",
+				"hash","bone","px","py","pz","rx","ry","rz","hash","bone","px","py","pz","rx","ry","rz",
 				"hash","bone","px","py","pz","rx","ry","rz"
 			};
 
