@@ -208,6 +208,9 @@ public class UmaTests : GameTest
 		Assert.True(ReturnsSoon(Object.Instantiate(generator).Flush));
 		generator.enabled = false;
 		Assert.True(ReturnsSoon(generator.Flush));
+		generator.enabled = true;
+		Assert.True(ReturnsSoon(generator.Flush));
+		generator.enabled = false;
 		generator.runSingleThreaded = false;
 		generator.enabled = true;
 		GameObject.Find("Crowd/Far").transform.position = new Vector3(0, 0, -40);

@@ -189,6 +189,7 @@ namespace UMA.PowerTools
 			if (!running)
 			{
 				running = true;
+				workerThread = null;
 				if (!runSingleThreaded)
 				{
 					workerThread = new System.Threading.Thread(WorkerThreadFunction);
