@@ -62,8 +62,9 @@ namespace UMA
 			if (!cancelled) OnCharacterUpdated?.Invoke(this);
 		}
 
-		/// <summary>The generator's mesh step: the race prefab (skeleton, animator, body) as the root and its animator,
-		/// unless the avatar has one, and its renderer, which the generator shows when all is done.</summary>
+		/// <summary>The generator's mesh step: the race prefab (skeleton, animator, body) as the root,
+		/// unless the avatar has one, the root's animator, unless the data has one, and its renderer,
+		/// which the generator shows when all is done.</summary>
 		internal void Build()
 		{
 			if (!umaRoot)
