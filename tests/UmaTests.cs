@@ -71,6 +71,10 @@ public class UmaTests : GameTest
 		Assert.Contains("Pick knife?", Do("key w 2", "look"));
 		Do("key e", "wait 0.1");
 		Assert.Single(Avatar.GetComponent<InventoryManager>().entries);
+		Avatar.GetComponent<InventoryManager>().allowRepeatedItems = true;
+		Avatar.GetComponent<ItemManager>().PickItem(Find<SpawnItems>().spawnedItems[1]);
+		Do("wait 0.1");
+		Assert.Single(Avatar.GetComponents<AddItem>());
 	}
 
 	[Fact]
@@ -119,6 +123,9 @@ public class UmaTests : GameTest
 		Do("wait 0.1");
 		Assert.Equal(0.4f, breast.GetComponent<JiggleBone>().sideStretch);
 		Assert.Equal(0.4f, Bone("LeftInnerBreast").GetComponent<JiggleBone>().sideStretch);
+		var copy = Object.Instantiate(Avatar);
+		Do("wait 0.1");
+		Assert.Single(AvatarTools.GetBoneTransform(copy, "RightInnerBreast").GetComponents<JiggleBone>());
 	}
 
 	[Fact]
@@ -129,6 +136,11 @@ public class UmaTests : GameTest
 		Assert.Equal(3.15f, animator.transform.position.z, 2);
 		Assert.True(animator.GetBool("Crouch") && !animator.applyRootMotion && !Avatar.GetComponentInChildren<Locomotion>().enabled);
 		Assert.True(Near(Bone("Head").position + new Vector3(0, 0, -1), GameObject.Find("Avatar/PlayerCamera").transform.position));
+		var camera = Avatar.GetComponent<ThirdPersonCamera1>();
+		camera.yMinLimit = camera.yMaxLimit = 30;
+		Avatar.transform.position = new Vector3(2, 0, 0);
+		Do("wait 0.1");
+		Assert.True(Near(Bone("Head").position + Quaternion.Euler(30, 0, 0) * new Vector3(0, 0, -1), camera.thirdPersonCamera.transform.position));
 	}
 
 	[Fact]
@@ -140,6 +152,10 @@ public class UmaTests : GameTest
 		Do("wait 0.1");
 		Assert.Equal("Idle", debug.currentMecanimState);
 		Assert.Equal(new[] { "Idle", "Run" }, debug.clipname);
+		debug.animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "Empty" };
+		Do("wait 0.1");
+		Assert.Equal("Idle", debug.currentMecanimState);
+		Assert.Empty(debug.clipname);
 	}
 
 	[Fact]
@@ -162,6 +178,17 @@ public class UmaTests : GameTest
 		Do("wait 1");
 		Assert.True(near.umaData.umaRoot == null && far.umaData.myRenderer.enabled);
 		Assert.Equal(2, loader.visibleCount);
+		var generator = Find<UMAGeneratorThreaded>();
+		generator.enabled = false;
+		heard.Clear();
+		near.transform.position = new Vector3(3, 0, -5);
+		Do("wait 1");
+		Assert.True(near.umaData.firstBake && !near.umaData._hasUpdatedBefore && !near.umaData.animator);
+		loader.UnRegisterAutoLoaderAvatar(near);
+		generator.enabled = true;
+		Do("wait 0.1");
+		Assert.True(near == null);
+		Assert.Equal(new[] { "Near1 Showing" }, heard);
 	}
 
 	[Fact]
@@ -181,6 +208,16 @@ public class UmaTests : GameTest
 		Assert.True(ReturnsSoon(Object.Instantiate(generator).Flush));
 		generator.enabled = false;
 		Assert.True(ReturnsSoon(generator.Flush));
+		generator.enabled = true;
+		Assert.True(ReturnsSoon(generator.Flush));
+		generator.enabled = false;
+		generator.runSingleThreaded = false;
+		generator.enabled = true;
+		GameObject.Find("Crowd/Far").transform.position = new Vector3(0, 0, -40);
+		Do("wait 1");
+		GameObject.Find("Crowd/Far").transform.position = Vector3.zero;
+		Do("wait 1");
+		Assert.Equal(3, Find<AutoLoaderController>().visibleCount);
 	}
 
 	[Fact]
@@ -226,6 +263,9 @@ public class UmaTests : GameTest
 		Assert.True(Near(new Vector3(10, 0, 10), GameObject.Find("Basic Scene/Floor").GetComponent<MeshFilter>().sharedMesh.vertices[2]));
 		SceneTools.DrawGUIRectangle(new Rect(0, 0, 10, 10), Color.green);
 		Assert.Equal(Color.green, GUI.skin.box.normal.background.GetPixel(0, 0));
+		var box = GUI.skin.box.normal.background;
+		SceneTools.DrawGUIRectangle(new Rect(0, 0, 10, 10), Color.red);
+		Assert.Same(box, GUI.skin.box.normal.background);
 		var data = Avatar.GetComponent<UMAData>();
 		EnvironmentTools.SwapOverlay(data.umaRecipe.slotDataList[0].GetOverlayList(), 0, 1);
 		Assert.Equal("EyeOverlayAdjust", data.umaRecipe.slotDataList[0].GetOverlayList()[0].overlayName);

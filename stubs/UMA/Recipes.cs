@@ -63,15 +63,16 @@ namespace UMA
 		}
 
 		/// <summary>The generator's mesh step: the race prefab (skeleton, animator, body) as the root,
-		/// unless the avatar has one, and its renderer, which the generator shows when all is done.</summary>
+		/// unless the avatar has one, the root's animator, unless the data has one, and its renderer,
+		/// which the generator shows when all is done.</summary>
 		internal void Build()
 		{
 			if (!umaRoot)
 			{
 				umaRoot = (GameObject)Instantiate(umaRecipe.raceData.racePrefab, transform);
 				Destroy(umaRoot.GetComponent<UMAData>());
-				animator = umaRoot.GetComponent<Animator>();
 			}
+			if (!animator) animator = umaRoot.GetComponent<Animator>();
 			if (animator && animationController) animator.runtimeAnimatorController = animationController;
 			myRenderer = umaRoot.GetComponent<SkinnedMeshRenderer>() ?? umaRoot.AddComponent<SkinnedMeshRenderer>();
 			myRenderer.enabled = false;

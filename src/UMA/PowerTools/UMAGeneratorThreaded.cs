@@ -12,7 +12,7 @@ namespace UMA.PowerTools
 	public class UMAGeneratorThreaded : UMAGeneratorBase
 	{
 		/// <summary>
-		/// Background thread which starts with Awake and stops with OnDisable or OnDestroy (standby if there are no UMAs in the queue)
+		/// Background thread which starts with Awake, again with OnEnable after OnDisable, and stops with OnDisable or OnDestroy (standby if there are no UMAs in the queue)
 		/// </summary>
 		[NonSerialized]
 		private System.Threading.Thread workerThread;
@@ -180,6 +180,22 @@ namespace UMA.PowerTools
 					completedJobs.WaitOne(0); // clear the completed signal 	
 				}
 				textureMerge = null;
+			}
+		}
+
+		public void OnEnable()
+		{
+			// Starts the worker again as Awake does, once OnDisable has stopped it.
+			if (!running)
+			{
+				running = true;
+				workerThread = null;
+				if (!runSingleThreaded)
+				{
+					workerThread = new System.Threading.Thread(WorkerThreadFunction);
+					workerThread.Start();
+					completedJobs.WaitOne();
+				}
 			}
 		}
 
@@ -447,6 +463,11 @@ namespace UMA.PowerTools
 							UMAData umaData = dirtyUMAs.First.Value;
 							Ready(umaData);
 							dirtyUMAs.RemoveFirst();
+							// The worker's finished jobs are done with once their avatar is ready.
+							lock (finishedQueue)
+							{
+								finishedQueue.Clear();
+							}
 							reprocess = dirtyUMAs.Count == 0;
 							// Stop followed by Start keeps the elapsed ticks, so the next UMA is
 							// still measured against this frame's budget.

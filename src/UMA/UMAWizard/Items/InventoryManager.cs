@@ -261,7 +261,10 @@ namespace UMA.UMAWizard.Items
 
                 if (slot != null) {
                     // Each assignment adds another AddItem component to this GameObject; the
-                    // previous one is not removed.
+                    // previous one is removed.
+                    if (slot.addItem != null) {
+                        Destroy(slot.addItem);
+                    }
                     slot.addItem = CreateAddItem(entries[idx].gameObject,itemManager.FindItemType(slot.typeName));
                 }
             }
@@ -365,9 +368,14 @@ namespace UMA.UMAWizard.Items
                 {
                     if (entries[i].name == name)
                     {
-                        // Removing shifts later indices down, so a stored itemhash may then point
-                        // at another entry.
+                        // Removing shifts later indices down, so a stored itemhash follows its
+                        // entry down, or points at none when its entry is removed.
                         entries.RemoveAt(i);
+                        if (i < itemhash) {
+                            itemhash--;
+                        } else if (i == itemhash) {
+                            itemhash = -1;
+                        }
                         break;
                     }
                 }
